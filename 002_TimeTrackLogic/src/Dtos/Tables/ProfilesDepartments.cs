@@ -1,0 +1,17 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+using time.track.Attributes;
+
+namespace time.track.logic.Dtos {
+    [TableName("ProfileDepartments")]
+    public class ProfileDepartmentDto {
+        [Key]
+        public Guid     IdProfileDepartments { get; set; } = Guid.NewGuid();
+        public Guid     IdProfile            { get; set; } = Guid.Empty;
+        public Guid     IdDepartment         { get; set; } = Guid.Empty;
+        public DateTime CreatedAt            { get; set; } = DateTime.MinValue;
+        public DateTime UpdatedAt            { get; set; } = DateTime.MinValue;
+        public DateTime DeletedAt            { get; set; } = DateTime.MinValue;
+    }
+}

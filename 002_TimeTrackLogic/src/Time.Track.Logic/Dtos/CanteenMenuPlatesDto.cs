@@ -1,0 +1,22 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using time.track.Attributes;
+
+namespace time.track.logic.Dtos {
+    /// <summary>
+    /// Table mapping for reading and writing with database
+    /// </summary>
+    [TableName("CanteenMenuPlates")]
+    public class CanteenMenuPlateDto {
+
+        [Key]
+        public Guid Id { get; set; } = Guid.NewGuid();
+        public Guid IdCanteenMenu { get; set; } = Guid.Empty;
+        public Guid IdCanteenPlates { get; set; } = Guid.Empty;
+        public DateTime Date { get; set; } = DateTime.MinValue;
+        public int SubmenuNumber { get; set; } = 0;
+        public DateTime CreatedAt { get; set; } = DateTime.MinValue;
+        public DateTime UpdatedAt { get; set; } = DateTime.MinValue;
+        public DateTime DeletedAt { get; set; } = DateTime.MinValue;
+    }
+}

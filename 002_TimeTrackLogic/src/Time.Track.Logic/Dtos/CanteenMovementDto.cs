@@ -1,0 +1,21 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using time.track.Attributes;
+
+namespace time.track.logic.Dtos {
+    /// <summary>
+    /// Table mapping for reading and writing with database
+    /// </summary>
+    [TableName("CanteenMovements")]
+    public class CanteenMovementDto {
+
+        [Key]
+        public Guid IdCanteenMovements { get; set; } = Guid.NewGuid();
+        public Guid IdEmployees { get; set; } = Guid.Empty;
+        public DateTime Date { get; set; } = DateTime.MinValue;
+        public string TypeMovement { get; set; } = "";
+        public DateTime CreatedAt { get; set; } = DateTime.MinValue;
+        public DateTime UpdatedAt { get; set; } = DateTime.MinValue;
+        public DateTime DeletedAt { get; set; } = DateTime.MinValue;
+    }
+}

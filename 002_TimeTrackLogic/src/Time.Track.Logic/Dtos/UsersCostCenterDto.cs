@@ -1,0 +1,18 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using time.track.Attributes;
+
+namespace time.track.logic.Dtos
+{
+    [TableName("UsersCostCenter")]
+    public class UserCostCenterDto
+    {
+        [Key]
+        public Guid IdUsersCostCenter { get; set; } = Guid.NewGuid();
+        public Guid IdUsers { get; set; } = Guid.Empty;
+        public Guid IdCostCenter { get; set; } = Guid.Empty;
+        public DateTime CreatedAt { get; set; } = DateTime.MinValue;
+        public DateTime UpdatedAt { get; set; } = DateTime.MinValue;
+        public DateTime DeletedAt { get; set; } = DateTime.MinValue;
+    }
+}

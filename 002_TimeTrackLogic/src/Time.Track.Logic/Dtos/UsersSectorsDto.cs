@@ -1,0 +1,18 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using time.track.Attributes;
+
+namespace time.track.logic.Dtos
+{
+    [TableName("UsersSectors")]
+    public class UserSectorDto
+    {
+        [Key]
+        public Guid IdUsersSectors { get; set; } = Guid.NewGuid();
+        public Guid IdUsers { get; set; } = Guid.Empty;
+        public Guid IdSectors { get; set; } = Guid.Empty;
+        public DateTime CreatedAt { get; set; } = DateTime.MinValue;
+        public DateTime UpdatedAt { get; set; } = DateTime.MinValue;
+        public DateTime DeletedAt { get; set; } = DateTime.MinValue;
+    }
+}

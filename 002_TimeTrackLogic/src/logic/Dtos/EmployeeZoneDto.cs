@@ -1,0 +1,18 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using time.track.Attributes;
+
+#pragma warning disable CS8618 // Non-nullable field is uninitialized. Consider declaring as nullable.
+
+namespace time.track.logic.Dtos {
+  [TableName("EmployeesZones")]
+  public class EmployeeZoneDto {
+    [Key]
+    public Guid IdEmployeesZones { get; set; } = Guid.NewGuid();
+    public Guid IdZones { get; set; } = Guid.Empty;
+    public Guid IdEmployees { get; set; } = Guid.Empty;
+    public DateTime CreatedAt { get; set; } = DateTime.MinValue;
+    public DateTime UpdatedAt { get; set; } = DateTime.MinValue;
+    public DateTime DeletedAt { get; set; } = DateTime.MinValue;
+  }
+}
