@@ -4,6 +4,7 @@ using System.Data;
 using System.Globalization;
 using time.track.logic.Dtos;
 using time.track.logic.Resources.Localization;
+using time.track.utils;
 using time.track.utils.Shared;
 
 namespace time.track.logic
@@ -51,7 +52,7 @@ namespace time.track.logic
         }
 
         public Schedules(Logic logic, string idEmployee, string idSchedules, DateTime date,
-            Schedules scheduleDayBefore, bool changedSchedule)
+            Schedules dayBefore, bool changes)
         {
             _logic = logic;
             InitialiseClassVariables();
@@ -65,7 +66,7 @@ namespace time.track.logic
                 if (dataRows != null && dataRows.Length > 0)
                 {
                     BindClassVariables(dataRows[0]);
-                    SchedulesDto.ChangedSchedule = changedSchedule;
+                    SchedulesDto.ChangedSchedule = changes;
                     SchedulesDto.SchoolSchedule = false;
                     SchedulesDto.EmployeeHasSchedule = true;
                     SchedulesDto.IdEmployees = Guid.Parse(idEmployee);
@@ -73,7 +74,7 @@ namespace time.track.logic
                 }
             }
 
-            BindDate(true, false, scheduleDayBefore);
+            BindDate(true, false, dayBefore);
             LoadScheduleBreaks(SchedulesDto.StartOfDay, SchedulesDto.EndOfDay, false);
         }
 

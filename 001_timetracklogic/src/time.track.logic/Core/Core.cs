@@ -1,12 +1,7 @@
-using DevExpress.XtraEditors;
 using log4net;
-using Microsoft.ApplicationBlocks.Data;
 using time.track.logic.DAL;
 using time.track.logic.Dtos;
-using time.track.logic.Utils;
 using time.track.utils;
-using Constants = time.track.logic.Utils.Constants;
-using Parameters = time.track.logic.Utils.Parameters;
 using Shared = time.track.utils.Shared;
 using Utils = time.track.utils.Utils;
 using System;
@@ -17,7 +12,6 @@ namespace time.track.logic
 {
     public partial class Core
     {
-        private readonly Logic _logic;
         private void HandleBreakExit(string idEmployee, DateTime date, Schedules schedule, DateTime dateMoviment,
         ref DataTable dtAbsencessAdded, ref TimeSpan tsTotalAbsences)
         {

@@ -1,4 +1,4 @@
-using DataLayer;
+using Shared = time.track.utils.Shared;
 using log4net;
 using System;
 using System.Data;
@@ -8,7 +8,6 @@ using time.track.utils;
 
 namespace time.track.logic {
     public partial class Core {
-        private readonly Logic _logic;
         /// <summary>
         /// calculate expected, real hours and update employee work resume
         /// </summary>

@@ -1,6 +1,6 @@
 namespace time.track.logic
 {
-    using SharedResources;
+    using time.track.utils;
     using System;
     using System.Data;
     using System.Diagnostics;
@@ -12,8 +12,6 @@ namespace time.track.logic
 
     public partial class Core
     {
-        private readonly Logic _logic;
-
         private DateTime CheckMovementParameters(DateTime movDate, Schedules schedule)
         {
             if (schedule == null)
@@ -109,7 +107,7 @@ namespace time.track.logic
         }
 
         /// <summary>Adiciona um movimento para o dia atual com a hora de saída do horário caso exista um movimento de entrada ativo. </summary>           
-        public bool AutomaticCloseDays(string idEmployee, DataTable dtMoviments, Schedules schedule, bool driveHour)
+        public bool AutomaticCloseDays(string idEmployee, DataTable dtMoviments, Schedules schedule, bool driveHour = false)
         {
             if (SharedUtils.IsEntryMovement(dtMoviments.Rows[dtMoviments.Rows.Count - 1]["movimentType"].ToString()) && schedule.SchedulesDto.EmployeeHasSchedule)
             {

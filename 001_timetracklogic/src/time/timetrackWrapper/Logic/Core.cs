@@ -22,8 +22,6 @@ namespace time.track.logic
     /// </remarks>
     public partial class Core
     {
-        private readonly Logic _logic;
-
         /// <summary>
         /// Checks and adjusts absences and extra hours for a given date based on the employee's week schedule
         /// </summary>
