@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace time.track.logic.tests
@@ -5,7 +6,7 @@ namespace time.track.logic.tests
     public class SchedulesTests
     {
         [Fact]
-        public void ScheduleOfADayComesFromTheMonthSchedule()
+        public void ScheduleOfADayComesFromTheMonthScheduleWithItsBreaks()
         {
             var logic = TestDatabase.NewLogic();
             string employee = TestDatabase.AddEmployee();
@@ -14,13 +15,46 @@ namespace time.track.logic.tests
             TestDatabase.SetMonthSchedule(employee, 2026, 3, schedule);
 
             var day = new Schedules(logic, employee, TestDatabase.Date("2026-03-02"), true, true, false, false);
+            var weekend = new Schedules(logic, employee, TestDatabase.Date("2026-03-07"), true, true, false, false);
 
             Assert.True(day.SchedulesDto.EmployeeHasSchedule);
             Assert.Equal(schedule, day.SchedulesDto.IdSchedules.ToString());
             Assert.Equal(TestDatabase.Date("2026-03-02 09:00"), day.SchedulesDto.EntryHourDate);
+            Assert.Equal(TestDatabase.Date("2026-03-02 18:15"), day.SchedulesDto.StopExitHourDate);
             Assert.Single(day.SchedulesDto.BreaksList);
             Assert.Equal(TestDatabase.Date("2026-03-02 13:00"), day.SchedulesDto.BreaksList[0].EntryHour);
+            Assert.Equal(TimeSpan.FromHours(1), day.SchedulesDto.BreaksList[0].TsDuration);
             Assert.Equal("09:00 - 18:00", day.GetStartStopSchedule());
+            Assert.False(weekend.SchedulesDto.EmployeeHasSchedule);
+            Assert.Equal("Sem horário", weekend.GetStartStopSchedule());
+        }
+
+        [Fact]
+        public void ScheduleChangeAndSchoolScheduleTakeThePlaceOfTheMonthSchedule()
+        {
+            var logic = TestDatabase.NewLogic();
+            string employee = TestDatabase.AddEmployee();
+            string schedule = TestDatabase.AddSchedule("09:00", "18:00", "08:00");
+            string isento = TestDatabase.AddSchedule("00:00", "00:00", "07:30", "isento = true");
+            TestDatabase.SetMonthSchedule(employee, 2026, 3, schedule);
+            TestDatabase.Execute("INSERT INTO SchedulesChanges (date, idEmployee, idScheduleAfter, day, month, year) VALUES ('2026-03-03', @e, @s, 3, 3, 2026)",
+                DAL.DbMethods.P("e", Guid.Parse(employee)), DAL.DbMethods.P("s", Guid.Parse(isento)));
+            string student = TestDatabase.AddEmployee();
+            string morning = Guid.NewGuid().ToString(), afternoon = Guid.NewGuid().ToString();
+            TestDatabase.Execute("INSERT INTO SchoolSchedules (idSchoolSchedules, name, startTime, endTime) VALUES (@m, 'M', '08:00', '10:00'), (@a, 'A', '11:00', '12:30'); " +
+                                 "INSERT INTO SchoolSchedulesScales (idEmployees, name, startDate, endDate, mondaySchoolSchedules) VALUES (@e, 'School', '2026-01-01', '2026-06-30', @list)",
+                DAL.DbMethods.P("m", Guid.Parse(morning)), DAL.DbMethods.P("a", Guid.Parse(afternoon)), DAL.DbMethods.P("e", Guid.Parse(student)),
+                DAL.DbMethods.P("list", morning + "," + afternoon));
+
+            var changed = new Schedules(logic, employee, TestDatabase.Date("2026-03-03"), true, true, false, false);
+            var school = new Schedules(logic, student, TestDatabase.Date("2026-03-02"), true, true, false, false);
+
+            Assert.Equal(isento, changed.SchedulesDto.IdSchedules.ToString());
+            Assert.True(changed.SchedulesDto.ChangedSchedule);
+            Assert.Equal("Isento 07:30", changed.GetStartStopSchedule());
+            Assert.True(school.SchedulesDto.SchoolSchedule);
+            Assert.Equal(TimeSpan.FromHours(3.5), school.SchedulesDto.TsExpectedWorkHours);
+            Assert.Equal("08:00 - 12:30", school.GetStartStopSchedule());
         }
     }
 }
