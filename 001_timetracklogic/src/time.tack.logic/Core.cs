@@ -686,7 +686,7 @@ namespace time.track.logic
                                     Utils.FilterTable(dtMovements, $"idEmployee = '{employee.IdEmployees}' AND " +
                                          $"date >= '{SharedUtils.DateTimeToString(schedule.SchedulesDto.StartOfDay, "yyyy-MM-dd HH:mm:ss")}' " +
                                          $"AND date <= '{SharedUtils.DateTimeToString(schedule.SchedulesDto.EndOfDay, "yyyy-MM-dd HH:mm:ss")}' " +
-                                         $"AND (m.workcode NOT IN (SELECT code FROM TaskManagement) OR m.workcode = '0' OR m.workcode = '1' OR m.workcode = '2' OR m.workcode = '3' OR m.workcode = '4' OR m.workcode = '5' OR m.workcode = '6' OR m.workcode = '7' OR m.workcode = '8' OR m.workcode = '9' OR m.workcode = '10') "), schedule);
+                                         $"AND (workcode = '0' OR workcode = '1' OR workcode = '2' OR workcode = '3' OR workcode = '4' OR workcode = '5' OR workcode = '6' OR workcode = '7' OR workcode = '8' OR workcode = '9' OR workcode = '10' OR idTaskManagement = '00000000-0000-0000-0000-000000000000') "), schedule);
                             }
                         }
                     }
@@ -694,9 +694,9 @@ namespace time.track.logic
                     if (lstSchedules.Count > 0)
                     {
                         var end = new Schedules(_logic, employee.IdEmployees.ToString(),
-                            empWorkResume[0][$"{startDateTime:yyyy-MM-dd}"].ToString(), startDateTime,
+                            empWorkResume[0][$"{endDate:yyyy-MM-dd}"].ToString(), endDate,
                             dayBefore: lstSchedules[lstSchedules.Count-1], 
-                            changes: dtChangesScheduleDays.Select($"day = '{startDateTime.Day}' AND month = '{startDateTime.Month}' AND year = '{startDateTime.Year}'").Length != 0);
+                            changes: dtChangesScheduleDays.Select($"day = '{endDate.Day}' AND month = '{endDate.Month}' AND year = '{endDate.Year}'").Length != 0);
                         lstSchedules[lstSchedules.Count - 1].SchedulesDayAfter = end.SchedulesDto;
                     }
 

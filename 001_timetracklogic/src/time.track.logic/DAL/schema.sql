@@ -30,6 +30,7 @@ CREATE TABLE Parameters (
     automaticApproveSystemFaults boolean NOT NULL DEFAULT true,
     alwaysDiscountLateTime boolean NOT NULL DEFAULT false,
     breakCountToLateTime boolean NOT NULL DEFAULT false,
+    maxLateMonth integer NOT NULL DEFAULT 0,
     toleranceCountToLateEntry boolean NOT NULL DEFAULT false,
     toleranceCountToEarlyExit boolean NOT NULL DEFAULT false,
     faultInCaseOfMissingFixedSchedule boolean NOT NULL DEFAULT false,
@@ -40,6 +41,7 @@ CREATE TABLE Parameters (
     hiddeExtraHoursOnDayWithSchedule boolean NOT NULL DEFAULT false,
     allWorkingTimeOutsideTheSchedulePeriodIsConsideredExtraHours boolean NOT NULL DEFAULT false,
     discountOneHourDinnerAfter20h boolean NOT NULL DEFAULT false,
+    extraHoursDiscountTolerancePeriod boolean NOT NULL DEFAULT false,
     minExtraHoursWorkDays integer NOT NULL DEFAULT 0,
     valueToDiscountFromExtraHours integer NOT NULL DEFAULT 0,
     maxExtraHoursWorkDays integer NOT NULL DEFAULT 0,
@@ -53,7 +55,9 @@ CREATE TABLE Parameters (
     holidaysTextColor text NOT NULL DEFAULT 'Black',
     holidaysBackColor text NOT NULL DEFAULT 'LightCoral',
     weekendsTextColor text NOT NULL DEFAULT 'Black',
-    weekendsBackColor text NOT NULL DEFAULT 'LightGray'
+    weekendsBackColor text NOT NULL DEFAULT 'LightGray',
+    exceptionsTextColor text NOT NULL DEFAULT 'Red',
+    approvalsTextColor text NOT NULL DEFAULT 'DarkOrange'
 );
 
 -- The employee's parameters (EmployeeParametersDto) are columns of Employees
@@ -365,7 +369,8 @@ CREATE TABLE TypeExtraHours (
     code text NOT NULL DEFAULT '',
     description text NOT NULL DEFAULT '',
     numberHours integer NOT NULL DEFAULT 0,
-    factor numeric NOT NULL DEFAULT 0
+    factor numeric NOT NULL DEFAULT 0,
+    weekend boolean NOT NULL DEFAULT false
 );
 
 CREATE TABLE TypeExtraHoursByCountry (
@@ -396,6 +401,13 @@ CREATE TABLE ExtraHours (
     idTypeExtraHour uuid,
     idEmployee uuid NOT NULL REFERENCES Employees (idEmployees),
     idTypeExtraHourByCountry uuid
+);
+
+-- The employee's cost centres (EmployeeCostCenterDto): the day's time is split over them in EmployeesCostCenterAllocation
+CREATE TABLE EmployeesCostCenter (
+    id uuid PRIMARY KEY DEFAULT gen_random_uuid(),
+    idCostCenter uuid NOT NULL,
+    idEmployees uuid NOT NULL REFERENCES Employees (idEmployees)
 );
 
 CREATE TABLE EmployeesCostCenterAllocation (

@@ -124,7 +124,7 @@ namespace time.track.logic.Objects
                             }
                         }
 
-                        var isHoliday = _logic.Core.VerifyHolidays(startDate, idEmployees);
+                        var isHoliday = _logic.Core.VerifyHolidays(startDate, reg.Employee.IdEmployees.ToString());
 
                         //verifica o dia que dura a férias
                         if (dVacations.Length != 0)

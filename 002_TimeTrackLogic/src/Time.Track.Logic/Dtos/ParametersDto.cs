@@ -36,6 +36,8 @@ namespace time.track.logic.Dtos
         public bool AutomaticApproveSystemFaults { get; set; } = true;
         public bool AlwaysDiscountLateTime { get; set; }
         public bool BreakCountToLateTime { get; set; }
+        /// <summary>Atrasos tolerados por mês; os seguintes passam a falta (0: nenhum é tolerado)</summary>
+        public int MaxLateMonth { get; set; }
         public bool ToleranceCountToLateEntry { get; set; }
         public bool ToleranceCountToEarlyExit { get; set; }
         public bool FaultInCaseOfMissingFixedSchedule { get; set; }
@@ -48,6 +50,8 @@ namespace time.track.logic.Dtos
         public bool HiddeExtraHoursOnDayWithSchedule { get; set; }
         public bool AllWorkingTimeOutsideTheSchedulePeriodIsConsideredExtraHours { get; set; }
         public bool DiscountOneHourDinnerAfter20h { get; set; }
+        /// <summary>O tempo ganho dentro das tolerâncias de entrada e saída do horário não conta como hora extra</summary>
+        public bool ExtraHoursDiscountTolerancePeriod { get; set; }
         public int MinExtraHoursWorkDays { get; set; }
         public int ValueToDiscountFromExtraHours { get; set; }
         public int MaxExtraHoursWorkDays { get; set; }
@@ -64,5 +68,7 @@ namespace time.track.logic.Dtos
         public string HolidaysBackColor { get; set; } = "LightCoral";
         public string WeekendsTextColor { get; set; } = "Black";
         public string WeekendsBackColor { get; set; } = "LightGray";
+        public string ExceptionsTextColor { get; set; } = "Red";
+        public string ApprovalsTextColor { get; set; } = "DarkOrange";
     }
 }

@@ -72,8 +72,6 @@ namespace time.track.logic {
                 // remove old absences that is system fault
                 RemoveFaultToAbsences(employeesWorkResumeInformation, schedule.SchedulesDto.StartOfDay, schedule.SchedulesDto.EndOfDay, date, schedule.SchedulesDto.Isento);
 
-                // ADD MONTH ABSENCES IF NEED
-                AddMonthAbsence(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), date);
                 //##################################################
                 // CONFIGURE CALCULUS OF ABSENCES, VACATIONS
 

@@ -109,7 +109,7 @@ namespace time.track.logic
         /// <summary>Adiciona um movimento para o dia atual com a hora de saída do horário caso exista um movimento de entrada ativo. </summary>           
         public bool AutomaticCloseDays(string idEmployee, DataTable dtMoviments, Schedules schedule, bool driveHour = false)
         {
-            if (SharedUtils.IsEntryMovement(dtMoviments.Rows[dtMoviments.Rows.Count - 1]["movimentType"].ToString()) && schedule.SchedulesDto.EmployeeHasSchedule)
+            if (dtMoviments.Rows.Count > 0 && SharedUtils.IsEntryMovement(dtMoviments.Rows[dtMoviments.Rows.Count - 1]["movimentType"].ToString()) && schedule.SchedulesDto.EmployeeHasSchedule)
             {
                 if (schedule.SchedulesDto.Isento) // Isento de Horário tem que verificar não pela saída do horário mas sim se já cumpriu as horas normais
                 {
@@ -446,13 +446,11 @@ namespace time.track.logic
                     tsExtraHours_Add = extraHoursManualValue.TimeOfDay;
                 }
 
-                if (tsExtraHours_Add > TimeSpan.Zero)
+                if (tsExtraHours_Add >= TimeSpan.Zero) // com zero, AddExtraHours limpa as horas extra do dia de um cálculo anterior
                 {
                     AddExtraHours(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), date, tsExtraHours_Add, todayMoviments, employeesWorkResumeInformation.EmployeeParameters, schedule, removeBreakHour, weekend, dtParameters_ExtraHours, isHoliday);
                 }
             }
-
-            CheckAbsencesAndExtraHoursOnWeekSchedule(employeesWorkResumeInformation, date, schedule);
 
             var isNightWork = HandleNightWork(date, employeesWorkResumeInformation.EmployeeParameters, schedule, employeesWorkResumeInformation.Employee.IdEmployees.ToString(), weekend, dtParameters_ExtraHours, todayMoviments, tsFullEffectiveWorkHours, isHoliday);
 
@@ -563,6 +561,11 @@ namespace time.track.logic
                     nToCheck = _logic.DbMethods.delWorkResume(idWorkResume);
                 }
             }
+
+            CheckAbsencesAndExtraHoursOnWeekSchedule(employeesWorkResumeInformation, date, schedule); // depois de gravar o dia: a semana conta com ele
+
+            // ADD MONTH ABSENCES IF NEED (também depois de gravar o dia)
+            AddMonthAbsence(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), date);
 
             //SAVE extra hours scheduled
             SaveWorkResumeExtraHoursDetails(addToEffectiveDayData, idWorkResume, tsExtraHours, drWorkResumes, schedule, isHoliday, todayMoviments, removeBreakHour);

@@ -74,7 +74,7 @@ namespace time.track.logic
                         break;
                 }
 
-                TimeSpan expectedMinWorkTime = schedule.SchedulesDto.MinWeekWorkHours.TimeOfDay;
+                TimeSpan expectedMinWorkTime = schedule.SchedulesDto.MinWeekWorkHours - new DateTime(2001, 01, 01);
                 TimeSpan expectedToleraceWeekIsento = schedule.SchedulesDto.ToleranceWeekIsento.TimeOfDay;
 
                 double hoursPerDay = expectedMinWorkTime.TotalHours / 5;
@@ -94,7 +94,7 @@ namespace time.track.logic
                     }
                 }
 
-                RemoveFaultToAbsences(employeesWorkResumeInformation, startDate, endDate, startDate, false);
+                RemoveFaultToAbsences(new EmployeesWorkResumeInformation { Employee = employeesWorkResumeInformation.Employee }, startDate, endDate, startDate, false); // da base de dados: inclui as faltas deste cálculo
 
                 _logic.DbMethods.DeleteExtraHoursFromEmployeeOnPeriod($"'{employeesWorkResumeInformation.Employee.IdEmployees}'", startDate, endDate);
 
@@ -167,7 +167,7 @@ namespace time.track.logic
 
                 if (timeWorkedDifference < 0)
                 {
-                    if (endDate > DateTime.Now)
+                    if (endDate < DateTime.Now)
                     {
                         timeWorkedDifference *= -1;
                         int maxMinsToRemove = (int)hoursPerDay * 60;
@@ -587,6 +587,7 @@ namespace time.track.logic
                         if (SharedUtils.IsSystemFault(absence["idReason"].ToString(), true))
                         {
                             _logic.DbMethods.delEmployeeAbsences(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), absence["idAbsences"].ToString());
+                            absence.Delete();
                         }
                     }
                 }
