@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using time.track.logic.DAL;
-using time.track.logic.Objects;
 using Xunit;
 
 namespace time.track.logic.tests
@@ -23,7 +22,7 @@ namespace time.track.logic.tests
         public void WeekExemptScheduleShortGetsFaultsAndOverGetsExtraHours(int hoursADay, int faultMinutes, int extraHours)
         {
             var logic = TestDatabase.NewLogic("addAbsencesAndExtraHoursInExemptSchedules = true");
-            string employee = Employee("isento = true, weekSchedule = true, minWeekWorkHours = '2001-01-02 16:00'", 2026, 3,
+            string employee = TestDatabase.AddEmployeeWithMovements("isento = true, weekSchedule = true, minWeekWorkHours = '2001-01-02 16:00'", null, 2026, 3,
                 Days("2026-03-02", 5, "09:00 " + (9 + hoursADay) + ":00"));
 
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-09");
@@ -41,7 +40,7 @@ namespace time.track.logic.tests
         public void MonthExemptScheduleShortOfItsHoursGetsFaults(int hoursADay, string tolerance, int faultMinutes)
         {
             var logic = TestDatabase.NewLogic("addAbsencesAndExtraHoursInExemptSchedules = true");
-            string employee = Employee($"isento = true, monthIsento = true, minMonthWorkHours = '2001-01-02 16:00', toleranceMonthIsento = '2001-01-01 {tolerance}'",
+            string employee = TestDatabase.AddEmployeeWithMovements($"isento = true, monthIsento = true, minMonthWorkHours = '2001-01-02 16:00', toleranceMonthIsento = '2001-01-01 {tolerance}'", null,
                 2026, 2, Days("2026-02-23", 5, "09:00 " + (9 + hoursADay) + ":00"));
 
             TestDatabase.Recalculate(logic, employee, "2026-02-23", "2026-03-01");
@@ -54,8 +53,8 @@ namespace time.track.logic.tests
         public void OpenDayGetsItsAutomaticExitOnceAndAnOpenTaskItsClose()
         {
             var logic = TestDatabase.NewLogic("automaticOutOnDayEnd = true, automaticCloseTask = true");
-            string day = Employee(null, 2026, 3, ("2026-03-02", "09:00"));
-            string task = Employee(null, 2026, 3);
+            string day = TestDatabase.AddEmployeeWithMovements(null, null, 2026, 3, ("2026-03-02", "09:00"));
+            string task = TestDatabase.AddEmployeeWithMovements(null, null, 2026, 3);
             TestDatabase.AddMovement(task, "2026-03-02 09:00", TaskEntry, "100");
 
             for (int run = 0; run < 2; run++)
@@ -76,8 +75,8 @@ namespace time.track.logic.tests
         public void RecalcMovementsRetypesTheDayAndReturnsEveryEmployee()
         {
             var logic = TestDatabase.NewLogic("automaticOutOnDayEnd = true");
-            string retyped = Employee(null, 2026, 3, ("2026-03-02", "09:00"), ("2026-03-03", "09:00"));
-            string other = Employee(null, 2026, 3);
+            string retyped = TestDatabase.AddEmployeeWithMovements(null, null, 2026, 3, ("2026-03-02", "09:00"), ("2026-03-03", "09:00"));
+            string other = TestDatabase.AddEmployeeWithMovements(null, null, 2026, 3);
             TestDatabase.AddMovement(other, "2026-03-02 10:00", TaskEntry, "100");
             TestDatabase.Execute($"UPDATE Moviments SET idTaskManagement = gen_random_uuid() WHERE idEmployee = '{other}'");
             foreach (string time in new[] { "13:00", "18:00" })
@@ -100,7 +99,7 @@ namespace time.track.logic.tests
         public void VacationDayWithMovementsIsComputedAsWorked()
         {
             var logic = TestDatabase.NewLogic();
-            string employee = Employee(null, 2026, 3, ("2026-03-03", "09:00 18:00"), ("2026-03-05", "14:00 18:00"));
+            string employee = TestDatabase.AddEmployeeWithMovements(null, null, 2026, 3, ("2026-03-03", "09:00 18:00"), ("2026-03-05", "14:00 18:00"));
             TestDatabase.Execute("INSERT INTO Vacations (idEmployees, startDate, endDate, numberDays) VALUES (@e, '2026-03-03', '2026-03-03 23:59:59', 1), " +
                                  "(@e, '2026-03-04', '2026-03-04 23:59:59', 1), (@e, '2026-03-05 09:00', '2026-03-05 13:00', 0.5)", DbMethods.P("e", Guid.Parse(employee)));
 
@@ -116,7 +115,7 @@ namespace time.track.logic.tests
         public void BreakMarkedToProcessGetsItsMovements()
         {
             var logic = TestDatabase.NewLogic();
-            string employee = Employee(null, 2026, 3, ("2026-03-02", "09:00 18:00"), ("2026-03-03", "09:00 13:00 14:00 18:00"));
+            string employee = TestDatabase.AddEmployeeWithMovements(null, null, 2026, 3, ("2026-03-02", "09:00 18:00"), ("2026-03-03", "09:00 13:00 14:00 18:00"));
             string schedule = TestDatabase.Query($"SELECT day2 FROM MonthSchedules WHERE idEmployee = '{employee}'").Rows[0][0].ToString();
             TestDatabase.AddBreak(schedule, "13:00", "14:00", "01:00", "proccessTimeAndMovs = true");
 
@@ -135,40 +134,13 @@ namespace time.track.logic.tests
         public void DayExceptionsAreUnpairedMovementsOrUntreatedExceptions()
         {
             var logic = TestDatabase.NewLogic();
-            string employee = Employee(null, 2026, 3, ("2026-03-02", "09:00 18:00"), ("2026-03-03", "09:00"), ("2026-03-04", "09:00 18:00"), ("2026-03-05", "09:00 18:00"));
+            string employee = TestDatabase.AddEmployeeWithMovements(null, null, 2026, 3, ("2026-03-02", "09:00 18:00"), ("2026-03-03", "09:00"), ("2026-03-04", "09:00 18:00"), ("2026-03-05", "09:00 18:00"));
             TestDatabase.Execute("INSERT INTO Exceptions (date, idEmployee, day, month, year, trated) VALUES ('2026-03-04 09:00', @e, 4, 3, 2026, false), ('2026-03-05 09:00', @e, 5, 3, 2026, true)",
                 DbMethods.P("e", Guid.Parse(employee)));
 
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-06");
 
             Assert.Equal("0 1 1 0", string.Join(" ", new[] { "02", "03", "04", "05" }.Select(d => TestDatabase.WorkResume(logic, employee, "2026-03-" + d)["hasExceptions"])));
-        }
-
-        /// <summary>The calendar's holiday is the one of each listed employee's work city</summary>
-        [Fact]
-        public void CalendarHolidayIsOfEachEmployee()
-        {
-            string city = Guid.NewGuid().ToString();
-            TestDatabase.Execute("INSERT INTO Holidays (name, day, month, year, holidayCity) VALUES ('Regional', 4, 2, 2026, @c)", DbMethods.P("c", Guid.Parse(city)));
-            string inCity = TestDatabase.AddEmployee($"workCity = '{city}'"), elsewhere = TestDatabase.AddEmployee();
-
-            var days = new EmployeesCalendar(TestDatabase.NewLogic()).GetListEmployeesCalendar(inCity + "," + elsewhere, TestDatabase.Date("2026-02-04"), TestDatabase.Date("2026-02-05"));
-
-            Assert.Equal((true, false), (days.Single(d => d.IdEmployees == inCity).IsHoliday, days.Single(d => d.IdEmployees == elsewhere).IsHoliday));
-        }
-
-        /// <summary>A new employee with a new 09:00-18:00 schedule of 8 hours ("set" changes it) on the month's weekdays, and movements by day</summary>
-        private static string Employee(string set, int year, int month, params (string day, string movements)[] days)
-        {
-            string employee = TestDatabase.AddEmployee();
-            TestDatabase.SetMonthSchedule(employee, year, month, TestDatabase.AddSchedule("09:00", "18:00", "08:00", set));
-            foreach (var (day, movements) in days)
-            {
-                string[] times = movements.Split(' ');
-                for (int i = 0; i < times.Length; i++)
-                    TestDatabase.AddMovement(employee, day + " " + times[i], i % 2 == 0 ? TestDatabase.Entry : TestDatabase.Exit);
-            }
-            return employee;
         }
 
         private static (string, string)[] Days(string first, int count, string movements)

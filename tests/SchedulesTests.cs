@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace time.track.logic.tests
@@ -55,6 +56,23 @@ namespace time.track.logic.tests
             Assert.True(school.SchedulesDto.SchoolSchedule);
             Assert.Equal(TimeSpan.FromHours(3.5), school.SchedulesDto.TsExpectedWorkHours);
             Assert.Equal("08:00 - 12:30", school.GetStartStopSchedule());
+        }
+
+        [Fact]
+        public void ServiceScaleGivesTheScheduleOfItsWeekdaysWhenTheMonthHasNone()
+        {
+            var logic = TestDatabase.NewLogic();
+            string employee = TestDatabase.AddEmployee();
+            string schedule = TestDatabase.AddSchedule("07:00", "15:00", "08:00");
+            TestDatabase.Execute("INSERT INTO ScalesServicesSchedules (idScaleService, idSchedule, seg) VALUES (@scale, @s, true); " +
+                                 "INSERT INTO EmployeesScalesServices (idEmployee, idScaleService) VALUES (@e, @scale)",
+                DAL.DbMethods.P("s", Guid.Parse(schedule)), DAL.DbMethods.P("e", Guid.Parse(employee)), DAL.DbMethods.P("scale", Guid.NewGuid()));
+
+            var info = logic.Core.BuildEmployeesDataToWorkResume("'" + employee + "'", TestDatabase.Date("2026-05-04"), TestDatabase.Date("2026-05-06"), false);
+
+            Assert.Equal(schedule, info.Single().ListSchedules[0].SchedulesDto.IdSchedules.ToString());
+            Assert.Equal("07:00 - 15:00", info.Single().ListSchedules[0].GetStartStopSchedule());
+            Assert.False(info.Single().ListSchedules[1].SchedulesDto.EmployeeHasSchedule);
         }
     }
 }

@@ -97,6 +97,26 @@ namespace time.track.logic.tests
                 DbMethods.P("id", Guid.Parse(idEmployee)), DbMethods.P("y", year), DbMethods.P("m", month));
         }
 
+        /// <summary>
+        /// A new employee with a new 09:00-18:00 schedule of 8 hours ("set" changes it; breakAt adds its break of one hour) on the month's weekdays,
+        /// and each day's movements: times that alternate entry and exit
+        /// </summary>
+        public static string AddEmployeeWithMovements(string set, string breakAt, int year, int month, params (string day, string movements)[] days)
+        {
+            string employee = AddEmployee();
+            string schedule = AddSchedule("09:00", "18:00", "08:00", set);
+            if (breakAt != null)
+                AddBreak(schedule, breakAt, TimeSpan.Parse(breakAt).Add(TimeSpan.FromHours(1)).ToString(@"hh\:mm"), "01:00");
+            SetMonthSchedule(employee, year, month, schedule);
+            foreach (var (day, movements) in days)
+            {
+                string[] times = movements.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 0; i < times.Length; i++)
+                    AddMovement(employee, day + " " + times[i], i % 2 == 0 ? Entry : Exit);
+            }
+            return employee;
+        }
+
         public static void AddMovement(string idEmployee, string date, string type, string workCode = "0")
         {
             Execute("INSERT INTO Moviments (idEmployee, date, movimentType, workCode) VALUES (@id, @date, @type, @workCode)",

@@ -24,9 +24,9 @@ namespace time.track.logic.tests
         public void FaultsAndLateBecomeSystemFaultAbsencesOnce(string parameters, string fixedStart, string movements, string absences)
         {
             var logic = TestDatabase.NewLogic("absenceInNotFullWork = false" + (parameters == null ? "" : ", " + parameters));
-            string employee = EmployeeWithMovements(fixedStart == null ? null :
+            string employee = TestDatabase.AddEmployeeWithMovements(fixedStart == null ? null :
                 $"fixed1 = true, fixedStart1 = '2001-01-01 {fixedStart}', fixedStop1 = '2001-01-01 {fixedStart}'::timestamp + interval '30 minutes'",
-                ("2026-03-02", movements));
+                "13:00", 2026, 3, ("2026-03-02", movements));
 
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-03");
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-03");
@@ -39,7 +39,7 @@ namespace time.track.logic.tests
         public void LatesBeyondTheMonthsMaximumBecomeFaults()
         {
             var logic = TestDatabase.NewLogic("absenceInNotFullWork = false, maxLateMonth = 1");
-            string employee = EmployeeWithMovements(null, ("2026-03-02", "09:40 13:00 14:00 18:00"), ("2026-03-03", "09:40 13:00 14:00 18:00"));
+            string employee = TestDatabase.AddEmployeeWithMovements(null, "13:00", 2026, 3, ("2026-03-02", "09:40 13:00 14:00 18:00"), ("2026-03-03", "09:40 13:00 14:00 18:00"));
 
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-04");
 
@@ -56,7 +56,7 @@ namespace time.track.logic.tests
         public void ExtraHoursInsideTheTolerancesDoNotCount(string movements, string extraHours)
         {
             var logic = TestDatabase.NewLogic("extraHoursDiscountTolerancePeriod = true");
-            string employee = EmployeeWithMovements(null, ("2026-03-02", movements));
+            string employee = TestDatabase.AddEmployeeWithMovements(null, "13:00", 2026, 3, ("2026-03-02", movements));
 
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-03");
 
@@ -68,7 +68,7 @@ namespace time.track.logic.tests
         public void ExtraHoursOfTheDayAreStoredByType()
         {
             var logic = TestDatabase.NewLogic();
-            string employee = EmployeeWithMovements(null, ("2026-03-02", "08:00 13:00 14:00 19:30"), ("2026-03-07", "09:00 11:00"));
+            string employee = TestDatabase.AddEmployeeWithMovements(null, "13:00", 2026, 3, ("2026-03-02", "08:00 13:00 14:00 19:30"), ("2026-03-07", "09:00 11:00"));
             // the employee's own types (the general ones are removed at the end, as other employees would use them)
             TestDatabase.Execute("WITH t AS (INSERT INTO TypeExtraHours (code, numberHours, weekend) VALUES ('A', 1, false), ('B', 0, false), ('W', 0, true) " +
                                  "RETURNING idTypeExtraHours, code, numberHours) " +
@@ -89,21 +89,6 @@ namespace time.track.logic.tests
                 TestDatabase.Execute("WITH e AS (DELETE FROM EmployeesTypeExtraHours WHERE idEmployees = @id RETURNING idTypeExtraHours) " +
                                      "DELETE FROM TypeExtraHours WHERE idTypeExtraHours IN (SELECT idTypeExtraHours FROM e)", DbMethods.P("id", Guid.Parse(employee)));
             }
-        }
-
-        private static string EmployeeWithMovements(string scheduleSet, params (string day, string times)[] days)
-        {
-            string employee = TestDatabase.AddEmployee();
-            string schedule = TestDatabase.AddSchedule("09:00", "18:00", "08:00", scheduleSet);
-            TestDatabase.AddBreak(schedule, "13:00", "14:00", "01:00");
-            TestDatabase.SetMonthSchedule(employee, 2026, 3, schedule);
-            foreach (var (day, times) in days)
-            {
-                string[] moves = times.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                for (int i = 0; i < moves.Length; i++)
-                    TestDatabase.AddMovement(employee, day + " " + moves[i], i % 2 == 0 ? TestDatabase.Entry : TestDatabase.Exit);
-            }
-            return employee;
         }
 
         private static string ExtraHours(string employee)

@@ -522,16 +522,18 @@ namespace time.track.logic
                     : -(int)(expectedWorkHours - fullEffectiveWorkHours).TotalMinutes;
             }
 
-            DataTable dtPackageHours = _logic.DbMethods.GetHoursPackageResumeDay(idEmployee, date);
-            if (dtPackageHours == null || dtPackageHours.Rows.Count == 0)
+            // o saldo do dia não tem tipo: a linha do tipo 28e78659 é o saldo da semana ou do mês que acaba neste dia
+            DataRow[] drPackageHours = _logic.DbMethods.GetHoursPackageResumeDay(idEmployee, date)
+                .Select($"idTypeHourPackageReal IS NULL OR idTypeHourPackageReal <> '{TypeHourPackageBalance}'");
+            if (drPackageHours.Length == 0)
             {
                 if (balanceMinutes != 0)
                     _logic.DbMethods.InsertHoursPackageResume(idEmployee, balanceMinutes, date.Date, employeeParameters.HoursPackageAutomaticallyApproved,
-                        TypeHourPackageBalance, !employeeParameters.HourPackageNeedEmployeeJustification);
+                        "", !employeeParameters.HourPackageNeedEmployeeJustification);
             }
             else
             {
-                _logic.DbMethods.UpdateHoursPackageResume(dtPackageHours.Rows[0]["idHoursPackageResume"].ToString(), balanceMinutes);
+                _logic.DbMethods.UpdateHoursPackageResume(drPackageHours[0]["idHoursPackageResume"].ToString(), balanceMinutes);
             }
 
             updateHoursPackageTable(idEmployee, date, employeeParameters, dtEmployee);
