@@ -76,7 +76,7 @@ namespace time.track.logic.DAL
         public DataTable GetNextMovimentFromDateTime(string idEmployee, DateTime date)
         {
             return ExecuteDataTable("SELECT * FROM Moviments WHERE idEmployee = @id AND date > @date " +
-                                    "AND (workCode IN ('0','1','2','3','4','5','6','7','8','9','10') OR idTaskManagement = '00000000-0000-0000-0000-000000000000') " +
+                                    "AND (workCode IN " + AttendanceWorkCodes + " OR idTaskManagement = '00000000-0000-0000-0000-000000000000') " +
                                     "ORDER BY date LIMIT 1",
                 P("id", Id(idEmployee)), P("date", date));
         }

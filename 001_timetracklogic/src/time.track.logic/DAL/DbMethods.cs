@@ -447,11 +447,14 @@ namespace time.track.logic.DAL
                 P("id", Id(idEmployee)), P("date", date), P("top", top));
         }
 
+        /// <summary>Códigos de trabalho dos movimentos de assiduidade; os outros são de tarefas</summary>
+        private const string AttendanceWorkCodes = "('0','1','2','3','4','5','6','7','8','9','10')";
+
         /// <summary>Os últimos movimentos de tarefa (código de trabalho fora de 0 a 10) do colaborador até à data</summary>
         public DataTable GetLastMovimentFromDateTimeExteriorWork(int top, string idEmployee, DateTime date)
         {
             return ExecuteDataTable("SELECT * FROM Moviments WHERE idEmployee = @id AND date <= @date " +
-                                    "AND workCode NOT IN ('0','1','2','3','4','5','6','7','8','9','10') ORDER BY date DESC LIMIT @top",
+                                    "AND workCode NOT IN " + AttendanceWorkCodes + " ORDER BY date DESC LIMIT @top",
                 P("id", Id(idEmployee)), P("date", date), P("top", top));
         }
 
