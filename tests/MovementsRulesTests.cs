@@ -14,12 +14,15 @@ namespace time.track.logic.tests
     {
         private const string TaskEntry = "9143b070-d77b-4109-9998-0f3fa0d3e3f6";
 
-        /// <summary>A past week of a week-exempt schedule (40 hours): short of its hours gets the faults, over them the extra hours on its last day</summary>
+        /// <summary>
+        /// A past week of a week-exempt schedule (40 hours): short of its hours gets the faults, over them the extra hours on its last day;
+        /// the days whose faults the check rewrote show them
+        /// </summary>
         [Theory]
-        [InlineData(6, 600, 0)]
-        [InlineData(8, 0, 0)]
-        [InlineData(9, 0, 5)]
-        public void WeekExemptScheduleShortGetsFaultsAndOverGetsExtraHours(int hoursADay, int faultMinutes, int extraHours)
+        [InlineData(6, 600, 0, "; ; ; Falta 02:00; Falta 08:00")]
+        [InlineData(8, 0, 0, "; ; ; ; ")]
+        [InlineData(9, 0, 5, "; ; ; ; ")]
+        public void WeekExemptScheduleShortGetsFaultsAndOverGetsExtraHours(int hoursADay, int faultMinutes, int extraHours, string texts)
         {
             var logic = TestDatabase.NewLogic("addAbsencesAndExtraHoursInExemptSchedules = true");
             string employee = TestDatabase.AddEmployeeWithMovements("isento = true, weekSchedule = true, minWeekWorkHours = '2001-01-02 16:00'", null, 2026, 3,
@@ -30,14 +33,18 @@ namespace time.track.logic.tests
             Assert.Equal(faultMinutes, FaultMinutes(employee));
             Assert.Equal(extraHours, Number($"SELECT COALESCE(SUM(quantity), 0) FROM ExtraHours WHERE idEmployee = '{employee}' AND date = '2026-03-06'"));
             Assert.Equal(extraHours, Number($"SELECT COALESCE(SUM(quantity), 0) FROM ExtraHours WHERE idEmployee = '{employee}'"));
+            Assert.Equal(texts, AbsenceTexts(logic, employee, "2026-03-02", 5)); // after the first calculation, as Absences holds them
         }
 
-        /// <summary>A past month of a month-exempt schedule (40 hours, worked only its last week) short of its hours gets the faults, unless within the tolerance</summary>
+        /// <summary>
+        /// A past month of a month-exempt schedule (40 hours, worked only its last week) short of its hours gets the faults, unless within the tolerance;
+        /// the days whose faults the check rewrote show them
+        /// </summary>
         [Theory]
-        [InlineData(8, "00:00", 0)]
-        [InlineData(7, "00:00", 300)]
-        [InlineData(7, "06:00", 0)]
-        public void MonthExemptScheduleShortOfItsHoursGetsFaults(int hoursADay, string tolerance, int faultMinutes)
+        [InlineData(8, "00:00", 0, "; ; ; ; ")]
+        [InlineData(7, "00:00", 300, "; ; Falta 01:00; Falta 02:00; Falta 02:00")]
+        [InlineData(7, "06:00", 0, "; ; ; ; ")]
+        public void MonthExemptScheduleShortOfItsHoursGetsFaults(int hoursADay, string tolerance, int faultMinutes, string texts)
         {
             var logic = TestDatabase.NewLogic("addAbsencesAndExtraHoursInExemptSchedules = true");
             string employee = TestDatabase.AddEmployeeWithMovements($"isento = true, monthIsento = true, minMonthWorkHours = '2001-01-02 16:00', toleranceMonthIsento = '2001-01-01 {tolerance}'", null,
@@ -46,6 +53,7 @@ namespace time.track.logic.tests
             TestDatabase.Recalculate(logic, employee, "2026-02-23", "2026-03-01");
 
             Assert.Equal(faultMinutes, FaultMinutes(employee));
+            Assert.Equal(texts, AbsenceTexts(logic, employee, "2026-02-23", 5));
         }
 
         /// <summary>An open day gets the schedule's automatic exit once; an open task is closed a second before it</summary>
@@ -146,6 +154,12 @@ namespace time.track.logic.tests
         private static (string, string)[] Days(string first, int count, string movements)
         {
             return Enumerable.Range(0, count).Select(i => (TestDatabase.Date(first).AddDays(i).ToString("yyyy-MM-dd"), movements)).ToArray();
+        }
+
+        /// <summary>The stored absence texts of count days from the first</summary>
+        private static string AbsenceTexts(Logic logic, string employee, string first, int count)
+        {
+            return string.Join("; ", Days(first, count, null).Select(day => TestDatabase.WorkResume(logic, employee, day.Item1)["absenceDescription"]));
         }
 
         private static int FaultMinutes(string employee)

@@ -49,6 +49,20 @@ namespace time.track.logic.tests
             Assert.True(Convert.ToBoolean(TestDatabase.WorkResume(logic, employee, "2026-03-03")["fault"]));
         }
 
+        /// <summary>An open day's fault runs to the next day's first second and belongs to the open day: the next day's texts and colours don't show it</summary>
+        [Fact]
+        public void OpenDaysFaultIsNotShownOnTheNextDay()
+        {
+            var logic = TestDatabase.NewLogic();
+            string employee = TestDatabase.AddEmployeeWithMovements(null, "13:00", 2026, 3, ("2026-03-09", "09:00 13:00 14:00"), ("2026-03-10", "09:00 13:00 14:00 18:00"));
+
+            TestDatabase.Recalculate(logic, employee, "2026-03-09", "2026-03-11");
+
+            Assert.Equal("Falta 04:00", TestDatabase.WorkResume(logic, employee, "2026-03-09")["absenceDescription"]);
+            DataRow next = TestDatabase.WorkResume(logic, employee, "2026-03-10");
+            Assert.Equal(("", "White", "Black"), (next["absenceDescription"], next["backColor"], next["textColor"]));
+        }
+
         /// <summary>With extraHoursDiscountTolerancePeriod, time earned inside the entry and exit tolerances is not extra</summary>
         [Theory]
         [InlineData("08:50 13:00 14:00 18:10", "00:00")]   // inside the tolerances: discounted

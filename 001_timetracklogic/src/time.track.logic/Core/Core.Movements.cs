@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using time.track.logic.Dtos;
@@ -28,16 +29,23 @@ namespace time.track.logic
             DateTime startMonth = new DateTime(date.Year, date.Month, 1, 0, 0, 0);
             DateTime endMonth = startMonth.AddMonths(1).AddSeconds(-1);
 
-            TimeSpan expectedMinWorkTime = schedule.SchedulesDto.MinMonthWorkHours - new DateTime(2001, 01, 01);
-            TimeSpan expectedToleranceMonthIsento = schedule.SchedulesDto.ToleranceMonthIsento.TimeOfDay;
-            double hoursPerDay = expectedMinWorkTime.TotalHours / Utils.BusinessDaysUntil(startMonth, endMonth);
-
             // sem tabela de ausências em memória: as faltas do sistema do mês são lidas e apagadas na base de dados
+            List<DateTime> faultDays = GetSystemFaultDays(idEmployee, startMonth, endMonth);
             RemoveFaultToAbsences(new EmployeesWorkResumeInformation { Employee = new EmployeeDto { IdEmployees = Guid.Parse(idEmployee) } },
                 startMonth, endMonth, startMonth, false);
 
-            if (endMonth > DateTime.Now)
-                return;
+            if (endMonth <= DateTime.Now)
+                AddMonthFaults(idEmployee, schedule, startMonth, endMonth);
+
+            UpdateAbsencesInfoOfFaultDays(idEmployee, startMonth, endMonth, faultDays);
+        }
+
+        /// <summary>O mês acabado abaixo das horas mínimas (fora da tolerância): faltas no fim dos últimos dias com horário</summary>
+        private void AddMonthFaults(string idEmployee, Schedules schedule, DateTime startMonth, DateTime endMonth)
+        {
+            TimeSpan expectedMinWorkTime = schedule.SchedulesDto.MinMonthWorkHours - new DateTime(2001, 01, 01);
+            TimeSpan expectedToleranceMonthIsento = schedule.SchedulesDto.ToleranceMonthIsento.TimeOfDay;
+            double hoursPerDay = expectedMinWorkTime.TotalHours / Utils.BusinessDaysUntil(startMonth, endMonth);
 
             for (DateTime dt = startMonth; dt < endMonth; dt = dt.AddDays(1))
             {
@@ -95,6 +103,23 @@ namespace time.track.logic
                         ref dtAbsencessAdded, ref tsTotalAbsences);
                 }
             }
+        }
+
+        /// <summary>Os dias com faltas do sistema no período (as que RemoveFaultToAbsences apaga da base de dados)</summary>
+        private List<DateTime> GetSystemFaultDays(string idEmployee, DateTime startDate, DateTime endDate)
+        {
+            return _logic.DbMethods.GetEmployeeAbsencesToRemove(idEmployee, startDate, endDate, startDate, false).AsEnumerable()
+                .Select(absence => Convert.ToDateTime(absence["startDate"]).Date).ToList();
+        }
+
+        /// <summary>
+        /// Depois de a verificação da semana ou do mês reescrever as faltas do sistema do período: os dias que as tinham (faultDays) ou as têm agora
+        /// ficam com os textos e cores do que Absences tem (os outros dias ficam como os gravou SaveWorkResume)
+        /// </summary>
+        private void UpdateAbsencesInfoOfFaultDays(string idEmployee, DateTime startDate, DateTime endDate, List<DateTime> faultDays)
+        {
+            foreach (DateTime day in faultDays.Union(GetSystemFaultDays(idEmployee, startDate, endDate)))
+                UpdateAbsencesInfo(idEmployee, day);
         }
 
         /// <summary>O dia tem exceções: movimentos que não formam pares entrada/saída, ou exceções do dia por tratar</summary>

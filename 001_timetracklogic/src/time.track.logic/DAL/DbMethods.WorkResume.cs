@@ -64,10 +64,10 @@ namespace time.track.logic.DAL
             return ExecuteDataTable(
                 "SELECT EXISTS (SELECT 1 FROM ExtraHours e WHERE e.idEmployee = @id AND e.date::date = @day::date) " +
                 "AND NOT EXISTS (SELECT 1 FROM WorkResume w WHERE w.idEmployee = @id AND w.date::date = @day::date AND w.extraHoursAproved) AS extraHours, " +
-                "EXISTS (SELECT 1 FROM Absences a WHERE a.idEmployees = @id AND NOT a.approved AND a.startDate <= @end AND a.endDate >= @start " +
+                "EXISTS (SELECT 1 FROM Absences a WHERE a.idEmployees = @id AND NOT a.approved AND a.startDate <= @end AND a.endDate > @start " +
                 "AND a.reason NOT IN " + SystemFaultReasons + ") AS absences, " +
                 "EXISTS (SELECT 1 FROM Vacations v WHERE v.idEmployees = @id AND NOT v.approved AND v.startDate <= @dayEnd AND v.endDate >= @day::date) AS vacations, " +
-                "EXISTS (SELECT 1 FROM Absences a WHERE a.idEmployees = @id AND NOT a.approved AND a.startDate <= @end AND a.endDate >= @start " +
+                "EXISTS (SELECT 1 FROM Absences a WHERE a.idEmployees = @id AND NOT a.approved AND a.startDate <= @end AND a.endDate > @start " +
                 "AND a.reason IN " + SystemFaultReasons + ") AS lateAndFault",
                 P("id", Id(idEmployee)), P("day", date.Date), P("dayEnd", SharedUtils.GetEndDay(date)), P("start", startOfDay), P("end", endOfDay));
         }

@@ -497,7 +497,7 @@ namespace time.track.logic.DAL
                 endDate = SharedUtils.GetEndDay(date);
             }
 
-            return ExecuteDataTable(AbsencesSelect + "WHERE a.idEmployees = @id AND a.startDate <= @end AND a.endDate >= @start " +
+            return ExecuteDataTable(AbsencesSelect + "WHERE a.idEmployees = @id AND a.startDate <= @end AND a.endDate > @start " +
                                     (onlyApproved ? " AND a.approved " : "") + (includeSystemFaults ? "" : " AND a.reason NOT IN " + SystemFaultReasons) +
                                     " ORDER BY a.startDate",
                 P("id", Id(idEmployee)), P("start", startDate), P("end", endDate));
@@ -512,7 +512,7 @@ namespace time.track.logic.DAL
                 endDate = SharedUtils.GetEndDay(date);
             }
 
-            return ExecuteDataTable(AbsencesSelect + "WHERE a.idEmployees = @id AND a.startDate <= @end AND a.endDate >= @start " +
+            return ExecuteDataTable(AbsencesSelect + "WHERE a.idEmployees = @id AND a.startDate <= @end AND a.endDate > @start " +
                                     "AND a.setBySoftware AND a.comments = '' AND a.reason IN " + SystemFaultReasons,
                 P("id", Id(idEmployee)), P("start", startDate), P("end", endDate));
         }

@@ -94,6 +94,7 @@ namespace time.track.logic
                     }
                 }
 
+                List<DateTime> faultDays = GetSystemFaultDays(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), startDate, endDate);
                 RemoveFaultToAbsences(new EmployeesWorkResumeInformation { Employee = employeesWorkResumeInformation.Employee }, startDate, endDate, startDate, false); // da base de dados: inclui as faltas deste cálculo
 
                 _logic.DbMethods.DeleteExtraHoursFromEmployeeOnPeriod($"'{employeesWorkResumeInformation.Employee.IdEmployees}'", startDate, endDate);
@@ -217,6 +218,8 @@ namespace time.track.logic
                         }
                     }
                 }
+
+                UpdateAbsencesInfoOfFaultDays(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), startDate, endDate, faultDays);
             }
         }
 
