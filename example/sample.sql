@@ -1,0 +1,69 @@
+-- Sample data for the README's example (load once after DAL/schema.sql): two employees on 09:00-18:00, the week of Mon 2026-11-02 to Fri 2026-11-06.
+-- 501 Ana:   02 ordinary day, 03 late entry, 04 national holiday, 05 extra hours, 06 vacation
+-- 502 Bruno: 02 ordinary day, 03 doctor 09:00-11:00, 04 national holiday, 05 ordinary day, 06 left open (entry, exit, entry)
+
+BEGIN;
+
+INSERT INTO Employees (idEmployees, number, name) VALUES
+  ('aaaaaaaa-0000-0000-0000-000000000001', 501, 'Ana Sample'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', 502, 'Bruno Sample');
+
+INSERT INTO Schedules (idSchedules, name, abbreviation, entryHour, exitHour, minWorkHours, startEntryHour, stopEntryHour, startExitHour, stopExitHour) VALUES
+  ('51000000-0000-0000-0000-000000000001', 'Normal 9-18', 'N', '2001-01-01 09:00', '2001-01-01 18:00', '2001-01-01 08:00',
+   '2001-01-01 00:10', '2001-01-01 00:10', '2001-01-01 00:10', '2001-01-01 00:10');
+
+INSERT INTO Breaks (idBreaks, duration, exitHour, entryHour, startEntryHour, stopEntryHour, startExitHour, stopExitHour) VALUES
+  ('b1000000-0000-0000-0000-000000000001', '2001-01-01 01:00', '2001-01-01 13:00', '2001-01-01 14:00',
+   '2001-01-01 00:10', '2001-01-01 00:10', '2001-01-01 00:10', '2001-01-01 00:10');
+INSERT INTO SchedulesBreaks (idSchedule, idBreak) VALUES ('51000000-0000-0000-0000-000000000001', 'b1000000-0000-0000-0000-000000000001');
+
+-- November 2026: the schedule on weekdays, the empty schedule on weekends (one line a week, from Sunday the 1st)
+INSERT INTO MonthSchedules (idEmployee, year, month, day1, day2, day3, day4, day5, day6, day7, day8, day9, day10, day11, day12, day13, day14, day15, day16, day17, day18, day19, day20, day21, day22, day23, day24, day25, day26, day27, day28, day29, day30)
+SELECT idEmployee::uuid, 2026, 11,
+   '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af',
+   '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af',
+   '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af',
+   '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af',
+   '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '51000000-0000-0000-0000-000000000001', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af', '0c4ee874-5dfc-4f9d-8b8f-be71e65fb8af',
+   '51000000-0000-0000-0000-000000000001'
+FROM (VALUES ('aaaaaaaa-0000-0000-0000-000000000001'), ('bbbbbbbb-0000-0000-0000-000000000002')) AS employees (idEmployee);
+
+INSERT INTO Holidays (name, day, month, year) VALUES ('National day', 4, 11, 2026);
+
+INSERT INTO Vacations (idEmployees, startDate, endDate, numberDays) VALUES ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-06 00:00', '2026-11-06 23:59:59', 1);
+
+INSERT INTO Reasons (idReasons, name, abbreviation, backColor, textColor) VALUES ('d0c70000-0000-0000-0000-000000000001', 'Doctor', 'DR', 'LightBlue', 'Navy');
+INSERT INTO Absences (idEmployees, startDate, endDate, hours, minutes, reason) VALUES
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-03 09:00', '2026-11-03 11:00', 2, 0, 'd0c70000-0000-0000-0000-000000000001');
+
+-- Movements: entry 3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10, exit 0570cc01-35b1-4060-a64b-dc047fcb5276
+INSERT INTO Moviments (idEmployee, date, movimentType) VALUES
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-02 09:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-02 13:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-02 14:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-02 18:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-03 09:45', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-03 13:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-03 14:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-03 18:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-05 09:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-05 13:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-05 14:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('aaaaaaaa-0000-0000-0000-000000000001', '2026-11-05 19:30', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-02 09:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-02 13:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-02 14:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-02 18:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-03 11:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-03 13:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-03 14:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-03 18:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-05 09:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-05 13:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-05 14:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-05 18:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-06 09:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-06 13:00', '0570cc01-35b1-4060-a64b-dc047fcb5276'),
+  ('bbbbbbbb-0000-0000-0000-000000000002', '2026-11-06 14:00', '3f9c4a52-8d1e-4b6a-9c1d-6f2e8a7b5c10');
+
+COMMIT;
