@@ -15,17 +15,18 @@ namespace time.track.logic.tests
         private const string TaskEntry = "9143b070-d77b-4109-9998-0f3fa0d3e3f6";
 
         /// <summary>
-        /// A past week of a week-exempt schedule (40 hours): short of its hours gets the faults, over them the extra hours on its last day;
+        /// A past week of a week-exempt schedule (weekHours: 40 or 37.5 hours): short of its hours gets the faults, over them the extra hours on its last day;
         /// the days whose faults the check rewrote show them
         /// </summary>
         [Theory]
-        [InlineData(6, 600, 0, "; ; ; Falta 02:00; Falta 08:00")]
-        [InlineData(8, 0, 0, "; ; ; ; ")]
-        [InlineData(9, 0, 5, "; ; ; ; ")]
-        public void WeekExemptScheduleShortGetsFaultsAndOverGetsExtraHours(int hoursADay, int faultMinutes, int extraHours, string texts)
+        [InlineData("16:00", 6, 600, 0, "; ; ; Falta 02:00; Falta 08:00")]
+        [InlineData("13:30", 6, 450, 0, "; ; ; ; Falta 07:30")]  // up to 7.5 hours a day
+        [InlineData("16:00", 8, 0, 0, "; ; ; ; ")]
+        [InlineData("16:00", 9, 0, 5, "; ; ; ; ")]
+        public void WeekExemptScheduleShortGetsFaultsAndOverGetsExtraHours(string weekHours, int hoursADay, int faultMinutes, int extraHours, string texts)
         {
             var logic = TestDatabase.NewLogic("addAbsencesAndExtraHoursInExemptSchedules = true");
-            string employee = TestDatabase.AddEmployeeWithMovements("isento = true, weekSchedule = true, minWeekWorkHours = '2001-01-02 16:00'", null, 2026, 3,
+            string employee = TestDatabase.AddEmployeeWithMovements($"isento = true, weekSchedule = true, minWeekWorkHours = '2001-01-02 {weekHours}'", null, 2026, 3,
                 Days("2026-03-02", 5, "09:00 " + (9 + hoursADay) + ":00"));
 
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-09");

@@ -47,8 +47,13 @@ namespace time.track.logic.tests
                 DAL.DbMethods.P("m", Guid.Parse(morning)), DAL.DbMethods.P("a", Guid.Parse(afternoon)), DAL.DbMethods.P("e", Guid.Parse(student)),
                 DAL.DbMethods.P("list", morning + "," + afternoon));
 
+            string other = TestDatabase.AddEmployee();
+            TestDatabase.SetMonthSchedule(other, 2026, 3, schedule);
+
             var changed = new Schedules(logic, employee, TestDatabase.Date("2026-03-03"), true, true, false, false);
             var school = new Schedules(logic, student, TestDatabase.Date("2026-03-02"), true, true, false, false);
+            var schoolMovement = new Schedules(logic, student, TestDatabase.Date("2026-03-02 09:30"), false, false, true, true);
+            var built = logic.Core.BuildEmployeesDataToWorkResume($"'{employee}','{other}'", TestDatabase.Date("2026-03-03"), TestDatabase.Date("2026-03-04"), false);
 
             Assert.Equal(isento, changed.SchedulesDto.IdSchedules.ToString());
             Assert.True(changed.SchedulesDto.ChangedSchedule);
@@ -56,6 +61,27 @@ namespace time.track.logic.tests
             Assert.True(school.SchedulesDto.SchoolSchedule);
             Assert.Equal(TimeSpan.FromHours(3.5), school.SchedulesDto.TsExpectedWorkHours);
             Assert.Equal("08:00 - 12:30", school.GetStartStopSchedule());
+            Assert.True(schoolMovement.SchedulesDto.SchoolSchedule);
+            // only the employee of the change has the day's schedule changed
+            Assert.Equal(new[] { (employee, true), (other, false) }.OrderBy(x => x.Item1),
+                built.Select(x => (x.Employee.IdEmployees.ToString(), x.ListSchedules[0].SchedulesDto.ChangedSchedule)).OrderBy(x => x.Item1));
+        }
+
+        /// <summary>A movement belongs to the day whose schedule window holds it: today's, or tomorrow's when its window starts the day before</summary>
+        [Fact]
+        public void MovementIsResolvedToTheScheduleWhoseWindowHoldsIt()
+        {
+            var logic = TestDatabase.NewLogic();
+            string employee = TestDatabase.AddEmployee();
+            TestDatabase.SetMonthSchedule(employee, 2026, 3, TestDatabase.AddSchedule("09:00", "18:00", "08:00", "hourToChangeDay = '2001-01-01 20:00', startPreviousDay = true"));
+
+            var today = new Schedules(logic, employee, TestDatabase.Date("2026-03-02 10:00"), false, false, true, true);
+            var tomorrow = new Schedules(logic, employee, TestDatabase.Date("2026-03-02 21:00"), false, false, true, true);
+
+            Assert.Equal((TestDatabase.Date("2026-03-02"), TestDatabase.Date("2026-03-01 20:00"), TestDatabase.Date("2026-03-02 09:00")),
+                (today.SchedulesDto.Date, today.SchedulesDto.StartOfDay, today.SchedulesDto.EntryHourDate));
+            Assert.True(tomorrow.SchedulesDto.EmployeeHasSchedule);
+            Assert.Equal((TestDatabase.Date("2026-03-03"), TestDatabase.Date("2026-03-03 09:00")), (tomorrow.SchedulesDto.Date, tomorrow.SchedulesDto.EntryHourDate));
         }
 
         [Fact]

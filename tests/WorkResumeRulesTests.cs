@@ -18,6 +18,7 @@ namespace time.track.logic.tests
         [InlineData(null, null, "09:40 13:00 14:00 18:00", "cbb 25")]               // late entry, from the end of the tolerance
         [InlineData(null, null, "09:00 13:00 14:00 17:00", "cbb 45")]               // early exit, to the start of the tolerance
         [InlineData(null, null, "09:00 12:30 13:30 18:00", "cbe 15")]               // early exit to the break
+        [InlineData(null, null, "09:00 13:30", "cbb 225")]                          // early exit during the break: the rest of the break is not a fault
         [InlineData("faultInCaseOfMissingFixedSchedule = true", "14:30", "09:00 13:00 15:30 18:00", "cbc 30")]  // out during the fixed period
         [InlineData("faultInCaseOfMissingFixedSchedule = true", "10:00", "10:20 13:00 14:00 18:00", "cbb 45; cbc 20")] // late into the fixed period
         [InlineData("addAbsenceIfNoBreakMovements = true", null, "09:00 18:00", "cbb 60")] // no break movements
@@ -75,6 +76,45 @@ namespace time.track.logic.tests
             TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-03");
 
             Assert.Equal(extraHours, Convert.ToDateTime(TestDatabase.WorkResume(logic, employee, "2026-03-02")["extraHours"]).ToString("HH:mm"));
+        }
+
+        /// <summary>With movementsInBreakToleranceCountToWork, only a break overrun within the break's tolerance counts as worked</summary>
+        [Fact]
+        public void BreakOverrunBeyondItsToleranceIsNotWorked()
+        {
+            var logic = TestDatabase.NewLogic("movementsInBreakToleranceCountToWork = true");
+            string employee = TestDatabase.AddEmployeeWithMovements(null, "13:00", 2026, 3, ("2026-03-02", "09:00 13:00 14:30 18:00"));
+
+            TestDatabase.Recalculate(logic, employee, "2026-03-02", "2026-03-03");
+
+            Assert.Equal("07:30", Convert.ToDateTime(TestDatabase.WorkResume(logic, employee, "2026-03-02")["efectiveWorkHours"]).ToString("HH:mm"));
+        }
+
+        /// <summary>Once the week's extra hours reach maxExtraHoursWeek, a day's extra hours are none, not negative</summary>
+        [Fact]
+        public void ExtraHoursBeyondAnExceededWeekMaximumAreNone()
+        {
+            string employee = TestDatabase.AddEmployeeWithMovements(null, "13:00", 2026, 3, ("2026-03-02", "09:00 13:00 14:00 20:00"), ("2026-03-03", "09:00 13:00 14:00 19:00"));
+            TestDatabase.Recalculate(TestDatabase.NewLogic(), employee, "2026-03-02", "2026-03-03");
+            var logic = TestDatabase.NewLogic("maxExtraHoursWeek = 1");
+
+            TestDatabase.Recalculate(logic, employee, "2026-03-03", "2026-03-04");
+
+            Assert.Equal("2000-01-01 00:00", Convert.ToDateTime(TestDatabase.WorkResume(logic, employee, "2026-03-03")["extraHours"]).ToString("yyyy-MM-dd HH:mm"));
+        }
+
+        /// <summary>Spreading the missing hours over the day's movements leaves the schedule's break as it is</summary>
+        [Fact]
+        public void MissingHoursLeaveTheScheduleBreakAsItIs()
+        {
+            var logic = TestDatabase.NewLogic();
+            string employee = TestDatabase.AddEmployeeWithMovements(null, "13:00", 2026, 3, ("2026-03-02", "09:00 10:00 12:00 13:00 14:00 18:00"));
+            var info = logic.Core.BuildEmployeesDataToWorkResume("'" + employee + "'", TestDatabase.Date("2026-03-02"), TestDatabase.Date("2026-03-03"), false).Single();
+
+            logic.Core.ResumeWorkHours(info, TestDatabase.Date("2026-03-02"), false, false);
+
+            Assert.Equal("cbb 120", Absences(employee));
+            Assert.Equal(TestDatabase.Date("2026-03-02 13:00"), info.ListSchedules[0].SchedulesDto.BreaksList[0].EntryHour);
         }
 
         /// <summary>Each type takes up to its hours (0: the rest) in order; with weekend types, Saturdays use them; a recalculation replaces them</summary>

@@ -28,7 +28,7 @@ namespace time.track.logic
             InitialiseClassVariables();
             SchedulesDto = _logic.DbMethods.GetScheduleDto(Guid.Parse(idSchedules));
             DataTable getSchedule = _logic.DbMethods.GetSchedule(idSchedules);
-            if (getSchedule == null)
+            if (getSchedule == null || getSchedule.Rows.Count == 0)
             {
                 Log.Error("Error on load Schedules(" + idSchedules + ")");
                 SchedulesDto.EmployeeHasSchedule = false;
@@ -118,30 +118,30 @@ namespace time.track.logic
             DateTime endOfDay = SharedUtils.GetEndDay(startOfDay);
 
             // Check if movement is within current day's schedule
-            if (CheckAndInitializeSchedule(movementDate, ref startOfDay, ref endOfDay))
+            if (CheckAndInitializeSchedule(movementDate, movementDate, ref startOfDay, ref endOfDay))
                 return;
 
             // If not, check adjacent days
             if (movementDate > endOfDay || movementDate < startOfDay)
             {
                 DateTime adjacentDate = movementDate > endOfDay ? movementDate.AddDays(1) : movementDate.AddDays(-1);
-                CheckAndInitializeSchedule(adjacentDate, ref startOfDay, ref endOfDay);
+                CheckAndInitializeSchedule(movementDate, adjacentDate, ref startOfDay, ref endOfDay);
                 return;
             }
 
             DateTime previousDate = movementDate.AddDays(-1);
             DateTime nextDate = movementDate.AddDays(1);
 
-            if (!CheckAndInitializeSchedule(previousDate, ref startOfDay, ref endOfDay))
+            if (!CheckAndInitializeSchedule(movementDate, previousDate, ref startOfDay, ref endOfDay))
             {
-                CheckAndInitializeSchedule(nextDate, ref startOfDay, ref endOfDay);
+                CheckAndInitializeSchedule(movementDate, nextDate, ref startOfDay, ref endOfDay);
             }
         }
 
-        private bool CheckAndInitializeSchedule(DateTime movementDate, ref DateTime startOfDay, ref DateTime endOfDay)
+        private bool CheckAndInitializeSchedule(DateTime movementDate, DateTime scheduleDate, ref DateTime startOfDay, ref DateTime endOfDay)
         {
             if (HasEmployeeSchedule(SchedulesDto.IdEmployees.ToString(),
-                                    movementDate,
+                                    scheduleDate,
                                     out DataTable dtSchedule,
                                     out bool changedSchedule,
                                     out bool schoolSchedule))
@@ -152,7 +152,7 @@ namespace time.track.logic
                 if (movementDate >= startOfDay && movementDate <= endOfDay)
                 {
                     BindClassVariables(dtSchedule.Rows[0]);
-                    SchedulesDto.Date = movementDate;
+                    SchedulesDto.Date = scheduleDate.Date;
                     SchedulesDto.ChangedSchedule = changedSchedule;
                     SchedulesDto.SchoolSchedule = schoolSchedule;
                     SchedulesDto.EmployeeHasSchedule = true;
@@ -575,6 +575,7 @@ namespace time.track.logic
                     date.Date,
                     date.Date);
 
+                dtSchedule = AddColumnsStartAndEndOfDay(dtSchedule, date);
                 schoolSchedule = true;
                 return true;
             }

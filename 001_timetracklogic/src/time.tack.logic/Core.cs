@@ -645,7 +645,7 @@ namespace time.track.logic
                     var previousSchedules = new Schedules(_logic, employee.IdEmployees.ToString(),
                         empWorkResume[0][$"{startDateTime:yyyy-MM-dd}"].ToString(), startDateTime,
                         dayBefore: null,
-                        changes: dtChangesScheduleDays.Select($"day = '{startDateTime.Day}' AND month = '{startDateTime.Month}' AND year = '{startDateTime.Year}'").Length != 0); //horário do dia antes do primeiro dia da lista
+                        changes: dtChangesScheduleDays.Select($"idEmployee = '{employee.IdEmployees}' AND day = '{startDateTime.Day}' AND month = '{startDateTime.Month}' AND year = '{startDateTime.Year}'").Length != 0); //horário do dia antes do primeiro dia da lista
 
                     for (var day = startDate; day < endDate; day = day.AddDays(1))
                     {
@@ -653,7 +653,7 @@ namespace time.track.logic
                         var schedule = new Schedules(_logic, employee.IdEmployees.ToString(),
                             empWorkResume[0][$"{day:yyyy-MM-dd}"].ToString(), day,
                             dayBefore: previousSchedules,
-                            changes: dtChangesScheduleDays.Select($"day = '{day.Day}' AND month = '{day.Month}' AND year = '{day.Year}'").Length !=0)
+                            changes: dtChangesScheduleDays.Select($"idEmployee = '{employee.IdEmployees}' AND day = '{day.Day}' AND month = '{day.Month}' AND year = '{day.Year}'").Length !=0)
                         {
                             SchedulesDayBefore = previousSchedules.SchedulesDto
                         };
@@ -696,7 +696,7 @@ namespace time.track.logic
                         var end = new Schedules(_logic, employee.IdEmployees.ToString(),
                             empWorkResume[0][$"{endDate:yyyy-MM-dd}"].ToString(), endDate,
                             dayBefore: lstSchedules[lstSchedules.Count-1], 
-                            changes: dtChangesScheduleDays.Select($"day = '{endDate.Day}' AND month = '{endDate.Month}' AND year = '{endDate.Year}'").Length != 0);
+                            changes: dtChangesScheduleDays.Select($"idEmployee = '{employee.IdEmployees}' AND day = '{endDate.Day}' AND month = '{endDate.Month}' AND year = '{endDate.Year}'").Length != 0);
                         lstSchedules[lstSchedules.Count - 1].SchedulesDayAfter = end.SchedulesDto;
                     }
 

@@ -473,7 +473,7 @@ namespace time.track.logic
 
                 if (auxMinExtra + tsExtraHours.TotalMinutes > maxExtraHoursInMinutes)
                 {
-                    int iLimit = maxExtraHoursInMinutes - auxMinExtra;
+                    int iLimit = Math.Max(maxExtraHoursInMinutes - auxMinExtra, 0);
                     tsExtraHours = TimeSpan.FromMinutes(iLimit);
                 }
             }
@@ -496,7 +496,7 @@ namespace time.track.logic
 
                 if (auxMinExtraMonth + tsExtraHours.TotalMinutes > limitMaxExtraHours)
                 {
-                    int iLimit = limitMaxExtraHours - auxMinExtraMonth;
+                    int iLimit = Math.Max(limitMaxExtraHours - auxMinExtraMonth, 0);
                     tsExtraHours = TimeSpan.FromMinutes(iLimit);
                 }
             }
@@ -519,7 +519,7 @@ namespace time.track.logic
 
                 if (auxMinExtraMonth + tsExtraHours.TotalMinutes > limitMaxExtraHours)
                 {
-                    int iLimit = limitMaxExtraHours - auxMinExtraMonth;
+                    int iLimit = Math.Max(limitMaxExtraHours - auxMinExtraMonth, 0);
                     tsExtraHours = TimeSpan.FromMinutes(iLimit);
                 }
             }

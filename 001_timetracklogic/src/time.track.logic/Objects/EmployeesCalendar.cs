@@ -88,7 +88,7 @@ namespace time.track.logic.Objects
 
                         if (schedule == null)
                         {
-                            schedule = new Schedules(_logic, idEmployees, startDate);
+                            schedule = new Schedules(_logic, reg.Employee.IdEmployees.ToString(), startDate);
                         }
 
                         var textColor = "Black";

@@ -609,7 +609,7 @@ namespace time.track.logic {
                             TimeSpan breakDifTime = nextMovDate - actualMovDate;
                             if (breakDifTime > correctBreak.TsDuration) {
                                 TimeSpan differentTime = breakDifTime - correctBreak.TsDuration;
-                                if (differentTime.TotalMinutes < correctBreak.StartEntryHour.TimeOfDay.TotalMinutes) {
+                                if (differentTime.TotalMinutes < (correctBreak.EntryHour - correctBreak.StartEntryHour).TotalMinutes) {
                                     workHours = workHours.Add(differentTime);
                                 }
                             }

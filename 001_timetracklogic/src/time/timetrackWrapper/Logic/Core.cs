@@ -171,7 +171,7 @@ namespace time.track.logic
                     if (endDate < DateTime.Now)
                     {
                         timeWorkedDifference *= -1;
-                        int maxMinsToRemove = (int)hoursPerDay * 60;
+                        int maxMinsToRemove = (int)(hoursPerDay * 60);
 
                         for (DateTime dt = endDate.Date; dt >= startDate; dt = dt.AddDays(-1))
                         {
@@ -659,13 +659,13 @@ namespace time.track.logic
                 {
                     foreach (BreakDto brk in schedule.SchedulesDto.BreaksList)
                     {
-                        if (startAbsenceDate < brk.ExitHour)
+                        if (startAbsenceDate < brk.EntryHour)
                         {
                             tsToAdd = tsToAdd.Subtract(brk.TsDuration);
                         }
-                        else if (startAbsenceDate < brk.EntryHour)
+                        else if (startAbsenceDate < brk.ExitHour)
                         {
-                            TimeSpan brkDuration = brk.EntryHour - startAbsenceDate;
+                            TimeSpan brkDuration = brk.ExitHour - startAbsenceDate;
 
                             if (brkDuration > brk.TsDuration)
                             {
@@ -870,13 +870,14 @@ namespace time.track.logic
                                         {
                                             if (date2 < brk.EntryHour)
                                             {
-                                                if (brk.EntryHour - date2 > absenceTime)
+                                                DateTime breakStart = brk.EntryHour;
+                                                if (breakStart - date2 > absenceTime)
                                                 {
-                                                    brk.EntryHour = date2.Add(absenceTime);
+                                                    breakStart = date2.Add(absenceTime);
                                                 }
 
-                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, date2, brk.EntryHour, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
-                                                date2 = brk.EntryHour.Add(brk.TsDuration);
+                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, date2, breakStart, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
+                                                date2 = breakStart.Add(brk.TsDuration);
 
                                                 if (absenceTime.TotalMinutes <= 0)
                                                 {
@@ -905,12 +906,13 @@ namespace time.track.logic
                                         {
                                             if (date2 < brk.EntryHour)
                                             {
-                                                if (brk.EntryHour - date2 > absenceTime)
+                                                DateTime breakStart = brk.EntryHour;
+                                                if (breakStart - date2 > absenceTime)
                                                 {
-                                                    brk.EntryHour = date2.Add(absenceTime);
+                                                    breakStart = date2.Add(absenceTime);
                                                 }
 
-                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, date2, brk.EntryHour, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
+                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, date2, breakStart, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
                                                 if (absenceTime.TotalMinutes <= 0)
                                                 {
                                                     break;
