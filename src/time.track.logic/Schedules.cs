@@ -493,9 +493,9 @@ namespace time.track.logic
             DataTable dtSchoolSchedules = _logic.DbMethods.GetAllSchoolSchedules();
             if (dtSchoolSchedules != null && dtSchoolSchedules.Rows.Count > 0)
             {
-                string[] splitArray = GetSplitArray(date.DayOfWeek, dtEmployeeSchoolSchedule);
+                string[] idsSchoolSchedules = GetSchoolSchedulesOfDay(date.DayOfWeek, dtEmployeeSchoolSchedule);
 
-                foreach (string idSchoolSchedule in splitArray)
+                foreach (string idSchoolSchedule in idsSchoolSchedules)
                 {
                     DataRow[] drAux = dtSchoolSchedules.Select("idSchoolSchedules = '" + idSchoolSchedule.Trim() + "'");
                     if (drAux.Length > 0 &&
@@ -625,7 +625,7 @@ namespace time.track.logic
             dtSchedule.Columns.Add("toleranceMonthIsento", typeof(DateTime));
         }
 
-        private string[] GetSplitArray(DayOfWeek dayOfWeek, DataTable dtEmployeeSchoolSchedule)
+        private string[] GetSchoolSchedulesOfDay(DayOfWeek dayOfWeek, DataTable dtEmployeeSchoolSchedule)
         {
             string fieldName = "";
 

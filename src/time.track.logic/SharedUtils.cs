@@ -111,7 +111,7 @@ namespace time.track.logic
         }
 
         /// <summary>Dia da semana como nos dias do pacote de horas: Seg, Ter, ..., Dom, ou Fer em feriado</summary>
-        public static string GetDayOhWeek(bool isHoliday, DateTime date)
+        public static string GetDayOfWeek(bool isHoliday, DateTime date)
         {
             return isHoliday ? "Fer" : DaysOfWeek[(int)date.DayOfWeek];
         }

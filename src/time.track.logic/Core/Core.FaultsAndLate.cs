@@ -101,9 +101,9 @@ namespace time.track.logic
 
                 for (DateTime dt = startDate; dt < endDate; dt = dt.AddDays(1))
                 {
-                    bool flag;
+                    bool changedSchedule;
                     bool schoolScheduleAux;
-                    if (HasEmployeeSchedule(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), dt, out DataTable schedulesData, out flag, out schoolScheduleAux))
+                    if (HasEmployeeSchedule(employeesWorkResumeInformation.Employee.IdEmployees.ToString(), dt, out DataTable schedulesData, out changedSchedule, out schoolScheduleAux))
                     {
                         if (schedulesData.Rows[0]["idSchedules"].ToString() != schedule.SchedulesDto.IdSchedules.ToString())
                         {
@@ -786,20 +786,20 @@ namespace time.track.logic
                         {
                             for (int i = 0; i < todayMoviments.Rows.Count; i++)
                             {
-                                DateTime date2 = SharedUtils.GetDateTime(todayMoviments.Rows[i]["date"], _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
+                                DateTime movDate = SharedUtils.GetDateTime(todayMoviments.Rows[i]["date"], _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
                                 string mov = todayMoviments.Rows[i]["movimentType"].ToString();
 
                                 if (SharedUtils.IsEntryMovement(mov, false))
                                 {
                                     if (i == 0)
                                     {
-                                        if (date2 > schedule.SchedulesDto.EntryHourDate)
+                                        if (movDate > schedule.SchedulesDto.EntryHourDate)
                                         {
-                                            if (date2 - schedule.SchedulesDto.EntryHourDate > absenceTime)
+                                            if (movDate - schedule.SchedulesDto.EntryHourDate > absenceTime)
                                             {
-                                                date2 = schedule.SchedulesDto.EntryHourDate.Add(absenceTime);
+                                                movDate = schedule.SchedulesDto.EntryHourDate.Add(absenceTime);
                                             }
-                                            absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, schedule.SchedulesDto.EntryHourDate, date2, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
+                                            absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, schedule.SchedulesDto.EntryHourDate, movDate, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
                                             if (absenceTime.TotalMinutes <= 0)
                                             {
                                                 break;
@@ -810,18 +810,18 @@ namespace time.track.logic
                                     {
                                         foreach (BreakDto brk in schedule.SchedulesDto.BreaksList)
                                         {
-                                            DateTime dateAux = date2;
-                                            if (date2 > brk.ExitHour)
+                                            DateTime dateAux = movDate;
+                                            if (movDate > brk.ExitHour)
                                             {
-                                                TimeSpan tsDiff = date2 - brk.ExitHour;
+                                                TimeSpan tsDiff = movDate - brk.ExitHour;
                                                 if (tsDiff > absenceTime)
                                                 {
-                                                    date2 = brk.ExitHour.Add(absenceTime);
+                                                    movDate = brk.ExitHour.Add(absenceTime);
                                                 }
 
-                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, brk.ExitHour, date2, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
+                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, brk.ExitHour, movDate, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
 
-                                                dateAux = date2.Add(-tsDiff);
+                                                dateAux = movDate.Add(-tsDiff);
 
                                                 if (absenceTime.TotalMinutes <= 0)
                                                 {
@@ -868,16 +868,16 @@ namespace time.track.logic
                                     {
                                         foreach (BreakDto brk in schedule.SchedulesDto.BreaksList)
                                         {
-                                            if (date2 < brk.EntryHour)
+                                            if (movDate < brk.EntryHour)
                                             {
                                                 DateTime breakStart = brk.EntryHour;
-                                                if (breakStart - date2 > absenceTime)
+                                                if (breakStart - movDate > absenceTime)
                                                 {
-                                                    breakStart = date2.Add(absenceTime);
+                                                    breakStart = movDate.Add(absenceTime);
                                                 }
 
-                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, date2, breakStart, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
-                                                date2 = breakStart.Add(brk.TsDuration);
+                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, movDate, breakStart, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
+                                                movDate = breakStart.Add(brk.TsDuration);
 
                                                 if (absenceTime.TotalMinutes <= 0)
                                                 {
@@ -886,14 +886,14 @@ namespace time.track.logic
                                             }
                                         }
 
-                                        if (date2 < schedule.SchedulesDto.ExitHourDate)
+                                        if (movDate < schedule.SchedulesDto.ExitHourDate)
                                         {
-                                            if (schedule.SchedulesDto.ExitHourDate - date2 > absenceTime)
+                                            if (schedule.SchedulesDto.ExitHourDate - movDate > absenceTime)
                                             {
-                                                date2 = schedule.SchedulesDto.ExitHourDate.Add(-absenceTime);
+                                                movDate = schedule.SchedulesDto.ExitHourDate.Add(-absenceTime);
                                             }
 
-                                            absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, date2, schedule.SchedulesDto.ExitHourDate, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
+                                            absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, movDate, schedule.SchedulesDto.ExitHourDate, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
                                             if (absenceTime.TotalMinutes <= 0)
                                             {
                                                 break;
@@ -904,15 +904,15 @@ namespace time.track.logic
                                     {
                                         foreach (BreakDto brk in schedule.SchedulesDto.BreaksList)
                                         {
-                                            if (date2 < brk.EntryHour)
+                                            if (movDate < brk.EntryHour)
                                             {
                                                 DateTime breakStart = brk.EntryHour;
-                                                if (breakStart - date2 > absenceTime)
+                                                if (breakStart - movDate > absenceTime)
                                                 {
-                                                    breakStart = date2.Add(absenceTime);
+                                                    breakStart = movDate.Add(absenceTime);
                                                 }
 
-                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, date2, breakStart, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
+                                                absenceTime = absenceTime.Add(-CheckIfCanAddAbsence(idEmployee, movDate, breakStart, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences));
                                                 if (absenceTime.TotalMinutes <= 0)
                                                 {
                                                     break;

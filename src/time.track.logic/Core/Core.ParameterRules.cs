@@ -225,14 +225,14 @@ namespace time.track.logic
                                         TimeSpan currentBreakTime = entryCompany - exitCompany;
                                         if (currentBreakTime > currentBreak.TsDuration)
                                         {
-                                            TimeSpan tsDiff2 = currentBreakTime - currentBreak.TsDuration;
-                                            tsExtraHours = tsExtraHours.Add(-tsDiff2);
+                                            TimeSpan tsBreakOverrun = currentBreakTime - currentBreak.TsDuration;
+                                            tsExtraHours = tsExtraHours.Add(-tsBreakOverrun);
                                             if (tsExtraHours.TotalMinutes < 0)
                                             {
                                                 tsExtraHours = new TimeSpan();
                                             }
 
-                                            tsFullEffectiveWorkHours = tsFullEffectiveWorkHours.Add(-tsDiff2);
+                                            tsFullEffectiveWorkHours = tsFullEffectiveWorkHours.Add(-tsBreakOverrun);
                                             if (tsFullEffectiveWorkHours.TotalMinutes < 0)
                                             {
                                                 tsFullEffectiveWorkHours = new TimeSpan();
@@ -300,41 +300,41 @@ namespace time.track.logic
                         tsExtraHours = new TimeSpan();
                         for (int i = 0; i < todayMoviments.Rows.Count; i++)
                         {
-                            DateTime dateIn = SharedUtils.GetDateTime(todayMoviments.Rows[i]["date"], _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
+                            DateTime movDate = SharedUtils.GetDateTime(todayMoviments.Rows[i]["date"], _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
                             string typeMvt = todayMoviments.Rows[i]["movimentType"].ToString();
                             if (SharedUtils.IsEntryMovement(typeMvt, false))
                             {
-                                if (dateIn < schedule.SchedulesDto.StartEntryHourDate)
+                                if (movDate < schedule.SchedulesDto.StartEntryHourDate)
                                 {
-                                    DateTime dateIn2 = schedule.SchedulesDto.EntryHourDate;
+                                    DateTime extraEnd = schedule.SchedulesDto.EntryHourDate;
                                     if (i + 1 < todayMoviments.Rows.Count)
                                     {
-                                        DateTime dateIn3 = SharedUtils.GetDateTime(todayMoviments.Rows[i + 1]["date"], _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
-                                        string typeMvt2 = todayMoviments.Rows[i + 1]["movimentType"].ToString();
-                                        if (dateIn3 < schedule.SchedulesDto.EntryHourDate && SharedUtils.IsExitMovement(typeMvt2, false))
+                                        DateTime nextMovDate = SharedUtils.GetDateTime(todayMoviments.Rows[i + 1]["date"], _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
+                                        string nextTypeMvt = todayMoviments.Rows[i + 1]["movimentType"].ToString();
+                                        if (nextMovDate < schedule.SchedulesDto.EntryHourDate && SharedUtils.IsExitMovement(nextTypeMvt, false))
                                         {
-                                            dateIn2 = dateIn3;
+                                            extraEnd = nextMovDate;
                                         }
                                     }
-                                    tsExtraHours = tsExtraHours.Add(dateIn2 - dateIn);
+                                    tsExtraHours = tsExtraHours.Add(extraEnd - movDate);
                                 }
                             }
                             else if (SharedUtils.IsExitMovement(typeMvt, false))
                             {
-                                if (dateIn > schedule.SchedulesDto.StopExitHourDate)
+                                if (movDate > schedule.SchedulesDto.StopExitHourDate)
                                 {
-                                    DateTime dateOut = schedule.SchedulesDto.ExitHourDate;
+                                    DateTime extraStart = schedule.SchedulesDto.ExitHourDate;
                                     if (i > 0)
                                     {
-                                        DateTime dateOut2 = SharedUtils.GetDateTime(todayMoviments.Rows[i - 1]["date"],
+                                        DateTime prevMovDate = SharedUtils.GetDateTime(todayMoviments.Rows[i - 1]["date"],
                                             _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
-                                        string typeMvt2 = todayMoviments.Rows[i - 1]["movimentType"].ToString();
-                                        if (dateOut2 > schedule.SchedulesDto.ExitHourDate && SharedUtils.IsEntryMovement(typeMvt2, false))
+                                        string prevTypeMvt = todayMoviments.Rows[i - 1]["movimentType"].ToString();
+                                        if (prevMovDate > schedule.SchedulesDto.ExitHourDate && SharedUtils.IsEntryMovement(prevTypeMvt, false))
                                         {
-                                            dateOut = dateOut2;
+                                            extraStart = prevMovDate;
                                         }
                                     }
-                                    tsExtraHours = tsExtraHours.Add(dateIn - dateOut);
+                                    tsExtraHours = tsExtraHours.Add(movDate - extraStart);
                                 }
                             }
                         }
@@ -436,10 +436,10 @@ namespace time.track.logic
                 {
                     if (tsExtraHours.TotalMinutes > 0)
                     {
-                        int i = _logic.Parameters.ParametersDto.MaxExtraHoursWorkDays * Constants.SixtyMinutes;
-                        if (tsExtraHours.TotalMinutes > i)
+                        int maxExtraMinutesWorkDays = _logic.Parameters.ParametersDto.MaxExtraHoursWorkDays * Constants.SixtyMinutes;
+                        if (tsExtraHours.TotalMinutes > maxExtraMinutesWorkDays)
                         {
-                            tsExtraHours = TimeSpan.FromMinutes(i);
+                            tsExtraHours = TimeSpan.FromMinutes(maxExtraMinutesWorkDays);
                         }
                     }
                 }

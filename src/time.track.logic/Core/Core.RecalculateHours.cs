@@ -87,21 +87,21 @@ namespace time.track.logic {
 
                 string classificationCode = "787b6557-0ebc-4309-9545-93c15d26323a";
 
-                TimeSpan unjustifiedAbsences = TimeSpan.Zero;
-                TimeSpan extraWorkHours = TimeSpan.Zero;
+                TimeSpan extraHours = TimeSpan.Zero;
+                TimeSpan fullEffectiveWorkHours = TimeSpan.Zero;
 
                 TimeSpan breakHours = TimeSpan.Zero;
 
                 TimeSpan justifiedAbsences = TimeSpan.Zero;
 
-                bool ignoreLunchHouse = employeesWorkResumeInformation.Employee.RemoveLunchHour == 1;
+                bool ignoreLunchHour = employeesWorkResumeInformation.Employee.RemoveLunchHour == 1;
                 bool removeLunchHourIfWork = employeesWorkResumeInformation.Employee.RemoveLunchHour == 1;
 
 
                 //##################################################
                 // NEW VARIABLES FOR PROCESSING RULE 
                 TimeSpan workedHours = TimeSpan.Zero;
-                TimeSpan dHolidaysHours = TimeSpan.Zero;
+                TimeSpan discountFromCompensatoryBreakTime = TimeSpan.Zero;
                 DataTable prev = new DataTable();
 
                 prev.Columns.Add("start", typeof(DateTime));
@@ -132,7 +132,7 @@ namespace time.track.logic {
 
                 (bool isHoliday, bool isHolidayHalfDay) = VerifyHolidaysWithHalfDay(date, employeesWorkResumeInformation.Employee.IdEmployees.ToString());
 
-                employeesWorkResumeInformation.EmployeeParameters.PackageHourDay = employeesWorkResumeInformation.EmployeeParameters.HourPackageDayToUse.Contains(SharedUtils.GetDayOhWeek(isHoliday, date));
+                employeesWorkResumeInformation.EmployeeParameters.PackageHourDay = employeesWorkResumeInformation.EmployeeParameters.HourPackageDayToUse.Contains(SharedUtils.GetDayOfWeek(isHoliday, date));
 
                 // get absences from day
                 var absences = employeesWorkResumeInformation.DtAbsences.Select("startDate >= '" + SharedUtils.DateTimeToString(schedule.SchedulesDto.StartOfDay, "yyyy-MM-dd HH:mm:ss") +
@@ -216,9 +216,9 @@ namespace time.track.logic {
                                 // workHours = hours work - break time;
 
                                 if (employeesWorkResumeInformation.EmployeeParameters.OneMoveADay) {
-                                    workedHours = extraWorkHours = expectedWorkHours;
+                                    workedHours = fullEffectiveWorkHours = expectedWorkHours;
                                 } else {
-                                    workedHours = extraWorkHours = CalculateWorkHours(selectedDayMov, schedule, driveHour);
+                                    workedHours = fullEffectiveWorkHours = CalculateWorkHours(selectedDayMov, schedule, driveHour);
                                 }
 
                                 // calcular horas de pausa
@@ -247,7 +247,7 @@ namespace time.track.logic {
 
                                 // DISCOUNT BREAK TIME IF REAL < BREAK TIME
                                 if (!employeesWorkResumeInformation.EmployeeParameters.OneMoveADay) {
-                                    if (removeLunchHourIfWork || ignoreLunchHouse && breakHours.TotalMinutes == 0 && counterMovsReal == 2 && (schedule.SchedulesDto.Isento || (outExit && outEntry))) {
+                                    if (removeLunchHourIfWork || ignoreLunchHour && breakHours.TotalMinutes == 0 && counterMovsReal == 2 && (schedule.SchedulesDto.Isento || (outExit && outEntry))) {
                                         bool discountBreak = true;
 
                                         if (schedule.SchedulesDto.NotDiscountBreakIfWorkLessThanMinutes > 0 && counterMovsReal == 2 && workedHours.TotalMinutes < schedule.SchedulesDto.NotDiscountBreakIfWorkLessThanMinutes)
@@ -273,7 +273,7 @@ namespace time.track.logic {
                                     }
                                 }
 
-                                extraWorkHours = workedHours;
+                                fullEffectiveWorkHours = workedHours;
 
                                 if (schedule.SchedulesDto.TsExpectedWorkHours == TimeSpan.Zero) {
                                     // day its not in schedule calendar
@@ -288,7 +288,7 @@ namespace time.track.logic {
                                     classificationCode = "01f7bd9e-0211-4f53-bfb3-66cd91691d40"; // Trabalho em Dias Sem Calendário
 
                                     if (workedHours < expectedWorkHours) {
-                                        TimeSpan tsAbsences = GetAbsencesTotalTimeForDay(absences, date, out TimeSpan aditionalHoursFromAdmin, out dHolidaysHours);
+                                        TimeSpan tsAbsences = GetAbsencesTotalTimeForDay(absences, date, out TimeSpan aditionalHoursFromAdmin, out discountFromCompensatoryBreakTime);
 
                                         TimeSpan hoursMinOfDayAbsences = expectedWorkHours;
 
@@ -303,10 +303,10 @@ namespace time.track.logic {
 
                                         if (sTemp >= hoursMinOfDayAbsences) {
                                             // Trabalho em Excesso
-                                            unjustifiedAbsences = sTemp.Subtract(hoursMinOfDayAbsences);
+                                            extraHours = sTemp.Subtract(hoursMinOfDayAbsences);
 
-                                            if (workedHours > unjustifiedAbsences)
-                                                workedHours = workedHours - unjustifiedAbsences;
+                                            if (workedHours > extraHours)
+                                                workedHours = workedHours - extraHours;
 
                                             script += "|| Work Extra Hours";
 
@@ -317,7 +317,7 @@ namespace time.track.logic {
                                             classificationCode = "cf4d81d2-7c9f-46bb-86ac-6b89ff6b267a"; // Trabalho Inferior ao Calend
                                         }
                                     } else if (workedHours > expectedWorkHours) {
-                                        TimeSpan tsAbsences = GetAbsencesTotalTimeForDay(absences, date, out TimeSpan minsAbsence, out dHolidaysHours);
+                                        TimeSpan tsAbsences = GetAbsencesTotalTimeForDay(absences, date, out TimeSpan minsAbsence, out discountFromCompensatoryBreakTime);
 
                                         TimeSpan hoursMinOfDayAbsences = expectedWorkHours;
 
@@ -326,10 +326,10 @@ namespace time.track.logic {
 
                                         // FALTA JUSTIFICADA
                                         if (tsAbsences.TotalMinutes > 0 && workedHours.Add(tsAbsences) >= hoursMinOfDayAbsences) {
-                                            unjustifiedAbsences = workedHours.Add(tsAbsences).Subtract(hoursMinOfDayAbsences);
+                                            extraHours = workedHours.Add(tsAbsences).Subtract(hoursMinOfDayAbsences);
 
-                                            if (workedHours > unjustifiedAbsences)
-                                                workedHours = workedHours - unjustifiedAbsences;
+                                            if (workedHours > extraHours)
+                                                workedHours = workedHours - extraHours;
 
                                             script += "|| Work Extra Hours";
 
@@ -337,9 +337,9 @@ namespace time.track.logic {
                                         } else {// TRABALHO EM EXCESSO
                                             script += "|| Work Extra Hours";
 
-                                            unjustifiedAbsences = workedHours - expectedWorkHours;
+                                            extraHours = workedHours - expectedWorkHours;
 
-                                            workedHours -= unjustifiedAbsences;
+                                            workedHours -= extraHours;
 
                                             classificationCode = "54a695ab-7a75-4aa3-864d-2058e8ac9d67"; // Trabalho em Excesso
                                         }
@@ -361,7 +361,7 @@ namespace time.track.logic {
                                 fault = true;
                             }
 
-                            return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, unjustifiedAbsences, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, breakTimeDiscounted, extraWorkHours, dHolidaysHours, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
+                            return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, extraHours, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, breakTimeDiscounted, fullEffectiveWorkHours, discountFromCompensatoryBreakTime, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
                         } else {
                             // Employee dont have any schedule selected
                             Shared.Log.Info((_logic.DbMethods.UseCloud ? _logic.DbMethods.ClientId + " " : "") + "CALCULATE WORK HOURS - Employee dont have any schedule selected");
@@ -369,30 +369,30 @@ namespace time.track.logic {
                             if (workResumeHasMov) {
                                 // calculate
                                 // workHours = hours work
-                                extraWorkHours = unjustifiedAbsences = CalculateWorkHours(selectedDayMov, schedule, driveHour);
+                                fullEffectiveWorkHours = extraHours = CalculateWorkHours(selectedDayMov, schedule, driveHour);
                                 // calcular horas de pausa
                                 if (schedule.SchedulesDto.IgnoreBreakHours)
                                     breakHours = TimeSpan.Zero;
                                 else
                                     breakHours = CalculateBreakHours(selectedDayMov, date, schedule.SchedulesDto.EndOfDay);
 
-                                if (extraWorkHours.TotalMinutes > 0) {
+                                if (fullEffectiveWorkHours.TotalMinutes > 0) {
                                     classificationCode = "54a695ab-7a75-4aa3-864d-2058e8ac9d67"; // Trabalho em Excesso
                                 }
 
                                 script += "|| employee work and dont have expected schedule";
 
                                 if (_logic.Parameters.ParametersDto.TimeToRemoveOnDayWithoutSchedule > 0) {
-                                    if (extraWorkHours.TotalMinutes > _logic.Parameters.ParametersDto.MinWorkTimeOnDayWithoutScheduleToRemoveTime) {
-                                        extraWorkHours = extraWorkHours.Add(-TimeSpan.FromMinutes(_logic.Parameters.ParametersDto.TimeToRemoveOnDayWithoutSchedule));
+                                    if (fullEffectiveWorkHours.TotalMinutes > _logic.Parameters.ParametersDto.MinWorkTimeOnDayWithoutScheduleToRemoveTime) {
+                                        fullEffectiveWorkHours = fullEffectiveWorkHours.Add(-TimeSpan.FromMinutes(_logic.Parameters.ParametersDto.TimeToRemoveOnDayWithoutSchedule));
 
-                                        unjustifiedAbsences = extraWorkHours;
+                                        extraHours = fullEffectiveWorkHours;
                                     }
                                 }
 
-                                return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, unjustifiedAbsences, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, extraWorkHours, dHolidaysHours, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
+                                return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, extraHours, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, fullEffectiveWorkHours, discountFromCompensatoryBreakTime, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
                             }
-                            return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, unjustifiedAbsences, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, extraWorkHours, dHolidaysHours, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
+                            return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, extraHours, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, fullEffectiveWorkHours, discountFromCompensatoryBreakTime, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
                         }
                     }
 
@@ -430,22 +430,22 @@ namespace time.track.logic {
                 }
 
                 if (workResumeHasMov) {
-                    extraWorkHours = CalculateWorkHours(selectedDayMov, schedule, driveHour);
+                    fullEffectiveWorkHours = CalculateWorkHours(selectedDayMov, schedule, driveHour);
 
                     if ((hasAbsencesHalfDay | isHolidayHalfDay)) {
-                        workedHours = extraWorkHours;
+                        workedHours = fullEffectiveWorkHours;
                         if (workedHours > expectedWorkHours) {
-                            unjustifiedAbsences = workedHours - expectedWorkHours;
-                            workedHours -= unjustifiedAbsences;
+                            extraHours = workedHours - expectedWorkHours;
+                            workedHours -= extraHours;
                         }
                     } else {
                         if (_logic.Parameters.ParametersDto.TimeToRemoveOnDayWithoutSchedule > 0) {
-                            if (extraWorkHours.TotalMinutes > _logic.Parameters.ParametersDto.MinWorkTimeOnDayWithoutScheduleToRemoveTime) {
-                                extraWorkHours = extraWorkHours.Add(-TimeSpan.FromMinutes(_logic.Parameters.ParametersDto.TimeToRemoveOnDayWithoutSchedule));
+                            if (fullEffectiveWorkHours.TotalMinutes > _logic.Parameters.ParametersDto.MinWorkTimeOnDayWithoutScheduleToRemoveTime) {
+                                fullEffectiveWorkHours = fullEffectiveWorkHours.Add(-TimeSpan.FromMinutes(_logic.Parameters.ParametersDto.TimeToRemoveOnDayWithoutSchedule));
                             }
                         }
 
-                        unjustifiedAbsences = extraWorkHours;
+                        extraHours = fullEffectiveWorkHours;
                     }
 
                     if (schedule.SchedulesDto.IgnoreBreakHours)
@@ -454,15 +454,15 @@ namespace time.track.logic {
                         breakHours = CalculateBreakHours(selectedDayMov, date, schedule.SchedulesDto.EndOfDay);
 
 
-                    if (new TimeSpan(unjustifiedAbsences.Hours, unjustifiedAbsences.Minutes, unjustifiedAbsences.Seconds) > TimeSpan.Zero) {
+                    if (new TimeSpan(extraHours.Hours, extraHours.Minutes, extraHours.Seconds) > TimeSpan.Zero) {
                         classificationCode = "54a695ab-7a75-4aa3-864d-2058e8ac9d67"; // Trabalho em Excesso
                     }
                     script += "|| employee work and is on vacations or in absences";
-                    return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, unjustifiedAbsences, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, extraWorkHours, dHolidaysHours, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
+                    return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, extraHours, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, fullEffectiveWorkHours, discountFromCompensatoryBreakTime, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
                 }
 
 
-                return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, unjustifiedAbsences, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, extraWorkHours, dHolidaysHours, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
+                return SaveWorkResume(employeesWorkResumeInformation, idWorkResume, dsDaySchedule, date, existAbsences, existVacations, expectedWorkHours, workedHours, expectedBreakTime, breakHours, extraHours, script, classificationCode, lateEntry, fault, lateTime, earlyExit, selectedDayMov, false, fullEffectiveWorkHours, discountFromCompensatoryBreakTime, extraHoursManual, extraHoursManualValue, isHoliday, isHolidayHalfDay, schedule, allAbsencesOnDay, prev, absences, hasPreviewAbsencesForDay);
             } catch (Exception ex) {
                 Shared.Log.Error((_logic.DbMethods.UseCloud ? _logic.DbMethods.ClientId + " " : "") + "Error getting resumeWorkHours from employee with ID: " + employeesWorkResumeInformation.Employee.IdEmployees + "  message error: " + ex.Message, ex);
             }

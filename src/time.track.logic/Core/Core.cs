@@ -46,7 +46,7 @@ namespace time.track.logic
         }
         public string GetDayOfWeek(string idEmployees, DateTime date)
         {
-            return SharedUtils.GetDayOhWeek(!_logic.Parameters.ParametersDto.HolidayAsNormalDayIfEmployeeHasSchedule && VerifyHolidays(date, idEmployees), date);
+            return SharedUtils.GetDayOfWeek(!_logic.Parameters.ParametersDto.HolidayAsNormalDayIfEmployeeHasSchedule && VerifyHolidays(date, idEmployees), date);
         }
 
         /// <summary>
