@@ -34,7 +34,7 @@ namespace time.track.logic {
 
                 bool driveHour = false;
                 bool extraHoursManual = false;
-                DateTime extraHoursManualValue = new DateTime(2000, 1, 1, 0, 0, 0);
+                DateTime extraHoursManualValue = SharedUtils.GetMinimunDate();
                 bool missingExitOnPreviuosDay = false;
                 bool breakTimeDiscounted = false;
 

@@ -218,12 +218,11 @@ namespace time.track.logic
             bool isEntry = true;
             for (var i = 0; i < moviments.Rows.Count; i++)
             {
-                if (moviments.Columns.Contains("ignoreToBreakTime") && moviments.Rows[i]["ignoreToBreakTime"].ToString() != "" && Convert.ToBoolean(moviments.Rows[i]["ignoreToBreakTime"]) == true)
+                if (moviments.Columns.Contains("ignoreToBreakTime") && moviments.Rows[i]["ignoreToBreakTime"].ToString() != "" && Convert.ToBoolean(moviments.Rows[i]["ignoreToBreakTime"]))
                     continue;
 
                 var mType = moviments.Rows[i]["movimentType"].ToString();
                 var moveDate = SharedUtils.GetDateTime(moviments.Rows[i]["date"], _logic.Parameters.ParametersDto.IgnoreSecondsOfMovements);
-                var whole = Convert.ToDateTime(moviments.Rows[i]["date"]);
 
                 if (firstTimeEntry)
                 {

@@ -507,7 +507,7 @@ namespace time.track.logic
                         _logic.DbMethods.getAllEmployeesDetails(_logic.EmployeeDetails.User.IdUsers.ToString());
                 }
 
-                DataRow[] drEmployee = _logic.Parameters.AllAuxTab.Employees.Select($"idEmployees = '{idEmployee.ToString()}'");
+                DataRow[] drEmployee = _logic.Parameters.AllAuxTab.Employees.Select($"idEmployees = '{idEmployee}'");
 
                 if (drEmployee.Length > 0)
                 {

@@ -147,7 +147,7 @@ namespace time.track.logic.Objects
                         }
 
                         //verificar se é descanso/folga (domingo e sábado)
-                        else if (startDate.DayOfWeek == 0 || startDate.DayOfWeek == DayOfWeek.Saturday)
+                        else if (startDate.DayOfWeek == DayOfWeek.Sunday || startDate.DayOfWeek == DayOfWeek.Saturday)
                         {
                             textColor = _logic.Parameters.ParametersDto.WeekendsTextColor;
                             backColor = _logic.Parameters.ParametersDto.WeekendsBackColor;
@@ -178,7 +178,7 @@ namespace time.track.logic.Objects
                             BackColor = backColor,
                             TextColor = textColor,
                             IsHoliday = isHoliday,
-                            IsWeekend = startDate.DayOfWeek == 0 || startDate.DayOfWeek == DayOfWeek.Saturday
+                            IsWeekend = startDate.DayOfWeek == DayOfWeek.Sunday || startDate.DayOfWeek == DayOfWeek.Saturday
                         };
 
                         startDate = startDate.AddDays(1);
