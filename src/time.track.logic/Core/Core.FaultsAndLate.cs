@@ -723,7 +723,7 @@ namespace time.track.logic
                         absenceEnd = schedule.SchedulesDto.ExitHourDate;
                     }
 
-                    absenceTime = CalculateAbsenceTime(schedule, date.Date, absenceStart, absenceEnd, TimeSpan.FromMinutes(0));
+                    absenceTime = CalculateAbsenceTime(schedule, date.Date, absenceStart, absenceEnd, TimeSpan.Zero);
                     CheckIfCanAddAbsence(idEmployee, absenceStart, absenceEnd, "64696ecc-4ffd-4e76-b646-67b947444cbb", false, false, schedule, ref dtAbsencessAdded, ref tsTotalAbsences, absenceTime);
                     return;
                 }
